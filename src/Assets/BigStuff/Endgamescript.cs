@@ -1,0 +1,38 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Photon.Pun;
+using UnityEngine.SceneManagement;
+
+public class Endgamescript : MonoBehaviour
+{   [SerializeField] GameObject[] AllPlayers;
+    // Start is called before the first frame update
+    void Start()
+    {   
+        AllPlayers = GameObject.FindGameObjectsWithTag("Avatar");
+        if(AllPlayers[0]!=null){
+            for(int i =0;i<AllPlayers.Length;i++)
+            {   
+                AllPlayers[i].GetComponent<AvatarCom>().Gametext.text = "Game over, Disconnecting in a moment.";
+            }
+          
+            StartCoroutine(Waitfor10Seconds());       
+            Debug.Log("Second for loop with "+AllPlayers.Length);
+            for(int i =0;i<=AllPlayers.Length-1;i++)
+            {   
+                StartCoroutine(AllPlayers[i].GetComponent<AvatarCom>().EndGame());
+            }
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    IEnumerator Waitfor10Seconds()
+    {   
+        yield return new WaitForSeconds(3f);
+    }
+}

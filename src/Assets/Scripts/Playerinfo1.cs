@@ -1,0 +1,4 @@
+public class Playerinfo1
+{
+    public int actor;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SceneTransition : MonoBehaviour
+{
+    public Animator transition;
+
+    public void startTransition()
+    {
+        transition.SetTrigger("Start");
+    }
+}
