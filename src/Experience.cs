@@ -34,6 +34,7 @@ public class Experience : MonoBehaviour
     }
     void Passive()
     {
+        int before = exp;
         if (infan)
         {
             exp += 2;
@@ -42,6 +43,7 @@ public class Experience : MonoBehaviour
         {
             exp += 4;
         }
+        if (before <= levels[0]) Levelup();
     } 
 
     void Levelup()

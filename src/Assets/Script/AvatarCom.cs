@@ -104,7 +104,7 @@ public class AvatarCom : MonoBehaviour
         Cursor.lockState = CursorLockMode.Locked;
         MS = this.transform.GetChild(this.transform.childCount - 1).GetComponent<MeshRenderer>();
         Disconnect.onClick.AddListener(new UnityEngine.Events.UnityAction(LeaveGame));
-        if (PhotonNetwork.IsMasterClient) StartCoroutine("Startext", RpcTarget.All);
+        if (PhotonNetwork.IsMasterClient) StartCoroutine("Startext");
 
         spread = 0.005f;  //hotfix for random
         PV.RPC("Turnwhite", RpcTarget.All);

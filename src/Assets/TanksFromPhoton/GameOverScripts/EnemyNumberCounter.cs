@@ -10,6 +10,7 @@ public class EnemyNumberCoutner : MonoBehaviour
         names = GetComponent<TextMesh>();
         PV = GetComponent<PhotonView>();
         PV.ViewID = 350 + Random.Range(0,100);
+        AssignNum();
     }
 
     // Update is called once per frame

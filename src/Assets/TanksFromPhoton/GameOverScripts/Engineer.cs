@@ -33,6 +33,9 @@ public class Engineer : MonoBehaviour
     {
         NumMinerals = 0;
     }
+    void GetMineral() //ends the pause between two pickups
+    {
+    }
 
 
 }
