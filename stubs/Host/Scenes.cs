@@ -100,9 +100,9 @@ public static class Scenes
             ("otherSPP", new[] { Point("RedSpawn", 0, 10), Point("RedDroneSpawn", 2, 10) }),
             ("SPP", new[] { Point("BlueSpawn", 0, -10), Point("BlueDroneSpawn", 2, -10) }),
             ("missilo", new[] { Point("RedMissilo", 0, 14), Point("BlueMissilo", 0, -14) }));
-        var timer = Trigger(Obj("Grandtimer"), 60);
+        var timer = Trigger(Obj("Grandtimer", -20, 0, -4), 4);
         Add<PhotonView>(timer);
-        Add<Grandtimer>(timer, ("cc", Add<TextMesh>(Obj("GrandClock", 0, 6, 0, timer.transform))));
+        Add<Grandtimer>(timer, ("cc", Add<TextMesh>(Obj("GrandClock", -20, 3, -4, timer.transform))));
         Add<IgnoreCollisionscrit>(Obj("IgnoreCollisionscrit"));
         Add<ontriggerenter>(Trigger(Obj("ArenaArea"), 60));
         foreach (var (team, z) in new[] { ("Red", 25f), ("Blue", -25f) })

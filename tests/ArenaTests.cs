@@ -1,0 +1,112 @@
+using System.Collections.Generic;
+using System.Linq;
+using Photon.Pun;
+using UnityEngine;
+using Xunit;
+
+public class ArenaTests : Play
+{
+    [Fact]
+    public void Job03_MatchStartAndSpawn()
+    {
+        Match(1);
+        Assert.Equal("Arena", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal(new Vector3(0, 0, 10), Me.transform.position);
+        Assert.Equal(1, Get<PhotonPlayer>("PhotonNetworkPlayer(Clone)").myTeam);
+        Assert.Equal(2, gamesetup.GS.teamnum);
+        Assert.Equal(1, Com.Team);
+        Assert.Equal("NameTag: \"1\"", Show("NameTag"));
+        Match(6);
+        Assert.Equal(new Vector3(0, 0, 14), Me.transform.position);
+        Match(7);
+        Assert.Null(Me);
+        Assert.Equal(new Vector3(0, 0, -10), Host.Find("Spectator(Clone)").transform.position);
+    }
+
+    [Theory]
+    [InlineData(0, 200, 0, 240)]
+    [InlineData(1, 200, 0, 240)]
+    [InlineData(2, 100, 500, 240)]
+    [InlineData(3, 300, 0, 300)]
+    [InlineData(4, 500, 0, 240)]
+    [InlineData(5, 150, 0, 240)]
+    [InlineData(6, 1000, 10, 240)]
+    public void Job04_RoleSetup(int role, float hp, int ammo, int heatLimit)
+    {
+        Match(role);
+        Assert.Equal((hp, ammo, heatLimit), (Setup.HP, Setup.Ammo, Setup.CooldownLimit));
+        Assert.Equal(role == 2 ? 11 : 0, Me.layer);
+        Assert.Equal(role == 2, Me.GetComponent<Dronemove>().enabled);
+        Assert.Equal(role != 2 && role != 6, Me.GetComponent<Playermovement>().enabled);
+        Assert.Equal(role == 3, Me.GetComponent<ArtilleryMode>().enabled);
+        Assert.Equal(role == 4, Me.GetComponent<Engineer>().enabled);
+        Assert.Equal(role == 4, Host.Find("EngineeringSphere") != null);
+        Assert.Equal(new[] { "Light", "Infantry", "Drone", "Hero", "Engineer", "Artillery", "Artillery" }[role] + "(Clone)", Me.transform.GetChild(Me.transform.childCount - 1).name);
+    }
+
+    [Fact]
+    public void Job04_StartCountdown()
+    {
+        Match(2);
+        var seen = new List<string> { Text("GameText") };
+        for (int i = 0; i < 24; i++)
+        {
+            Do("wait 0.25");
+            if (Text("GameText") != seen.Last()) seen.Add(Text("GameText"));
+        }
+        Assert.Equal(new[] { "5", "4", "3", "2", "1", "" }, seen);
+        Match(7);
+        Assert.Equal(-1, Host.Find("Spectator(Clone)").GetComponent<AvatarSetup>().CooldownLimit);
+        Assert.False(Host.Find("Spectator(Clone)").GetComponent<camerafollow>().enabled);
+    }
+
+    [Fact]
+    public void Job05_ShootingAmmoAndHeat()
+    {
+        Match(1);
+        Do("wait 4", "hold V 0.02");
+        Assert.Equal(150, Com.SetupAmmo);
+        Do("hold Mouse0 0.5", "wait 0.02");
+        int shots = int.Parse(Text("Ammo"));
+        Assert.InRange(shots, 5, 6);
+        Assert.Equal(shots, Do("show 17mm").Split('\n').Count(l => l.StartsWith("17mm")));
+        Assert.Equal(150 - shots, Com.SetupAmmo);
+        var heat = Com.cooldownLimit;
+        Assert.InRange(heat, shots * 10 - 10, shots * 10);
+        Do("wait 1");
+        Assert.Equal(heat - 10, Com.cooldownLimit);
+
+        Match(3);
+        Do("wait 4", "hold V 0.02", "hold Mouse0 0.02");
+        Assert.Contains("42mm(Clone)", Do("show 42mm"));
+        Assert.Equal((149, 100f), (Com.SetupAmmo, Com.cooldownLimit));
+
+        Match(2);
+        Do("wait 4", "hold Space 0.02");
+        Assert.Equal(499, Com.SetupAmmo);
+        Assert.Contains("17mm(Clone)", Do("show 17mm"));
+
+        Match(6);
+        Do("hold Mouse0 0.02");
+        Assert.Contains("MIsil(Clone)", Do("show MIsil"));
+    }
+
+    [Fact]
+    public void Heat_CoolsOverheatHurtsAndIsCapped()
+    {
+        Match(0);
+        Do("wait 4", "hold V 0.02");
+        Do("hold Mouse0 2.8");
+        Assert.InRange(Com.cooldownLimit, 241, 260);
+        Do("wait 0.2");
+        Assert.True(Com.currentHealth < 180);
+        Com.cooldownLimit = 600;
+        double before = Com.currentHealth;
+        Do("wait 0.02");
+        Assert.Equal(480, Com.cooldownLimit);
+        Assert.Equal(before - (600 - 480) / 250f * 200, Com.currentHealth, 1);
+        Com.cooldownLimit = 5;
+        Do("wait 1");
+        Assert.Equal(0, Com.cooldownLimit);
+    }
+}
