@@ -109,4 +109,66 @@ public class ArenaTests : Play
         Do("wait 1");
         Assert.Equal(0, Com.cooldownLimit);
     }
+
+    [Fact]
+    public void Job06_DamageDeathAndRevival()
+    {
+        Match(1);
+        Do("hold V 0.02");
+        Place("PlayerAvatar(Clone)", new Vector3(8, 0, -9));
+        Do("wait 0.2");
+        Assert.Contains("Hit.", Log.ToString());
+        Assert.True(Com.currentHealth < 190);
+        Assert.NotNull(Host.Find("Damage"));
+        Place("PlayerAvatar(Clone)", new Vector3(0, 0, 10));
+        Do("wait 0.4");
+        Assert.Null(Host.Find("Damage"));
+        Assert.False(Com.ded);
+        Do("hold V 0.4");
+        Assert.True(Com.ded);
+        Assert.Equal("Infantry(Clone): black", Show("Infantry"));
+        Do("hold W 0.5");
+        Assert.Equal(new Vector3(0, 0, 10), Me.transform.position);
+        Do("wait 4.4");
+        Assert.False(Com.ded);
+        Assert.Equal(200, Setup.HP);
+        Do("hold Mouse0 0.1");
+        Assert.Contains("17mm(Clone)", Do("show 17mm"));
+    }
+
+    [Fact]
+    public void Job07_MovingAndLooking()
+    {
+        Match(1);
+        Do("hold W 1");
+        Assert.InRange(Me.transform.position.z, 12.9f, 13.1f);
+        Do("hold W+LeftShift 1");
+        Assert.InRange(Me.transform.position.z, 17.9f, 18.1f);
+        Do("hold D 1");
+        Assert.InRange(Me.transform.position.x, 2.9f, 3.1f);
+        Do("axis Mouse X 1.5 0.5", "axis Mouse Y -1 0.25");
+        Assert.Equal(new Vector3(-30, 90, 0).y, Me.transform.eulerAngles.y, 1);
+        Assert.Equal(30, Me.transform.eulerAngles.x, 1);
+        foreach (var fov in new[] { "15", "10", "7.5" })
+        {
+            Do("hold Mouse1 0.02");
+            Assert.Equal("ZoomView: fov " + fov, Show("ZoomView"));
+            Assert.NotNull(Host.Find("Scope"));
+        }
+        Do("hold Mouse1 0.02");
+        Assert.Null(Host.Find("Scope"));
+
+        Match(2);
+        Do("hold Q 1");
+        Assert.Equal(1, Me.transform.position.y, 1);
+        Do("hold E 2");
+        Assert.Equal(0, Me.transform.position.y);
+
+        Match(3);
+        Do("hold G 0.02", "hold W 0.5", "hold RightArrow 1");
+        Assert.Equal(new Vector3(0, 0, 10), Me.transform.position);
+        Assert.Equal(6, Me.transform.eulerAngles.y, 1);
+        Do("hold G 0.02", "hold W 0.5");
+        Assert.True(Me.transform.position.z > 10);
+    }
 }
