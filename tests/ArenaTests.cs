@@ -171,4 +171,64 @@ public class ArenaTests : Play
         Do("hold G 0.02", "hold W 0.5");
         Assert.True(Me.transform.position.z > 10);
     }
+
+    [Fact]
+    public void Job08_HudPauseLeavingAndKeys()
+    {
+        Match(0);
+        Do("hold V 0.02", "wait 0.02");
+        Assert.Equal(("190", "HPBar: 190/200", "0", "Pitch: 360.00\n150"), (Text("HP"), Show("HPBar").Split('\n')[0], Text("Heat"), Text("Info")));
+        Do("hold Escape 0.02");
+        Assert.NotNull(Host.Find("Pause"));
+        Do("hold Escape 0.02");
+        Assert.Null(Host.Find("Pause"));
+        Do("hold P+L 0.02", "wait 0.02");
+        Assert.Equal((1000, 200.0, true), (Com.SetupAmmo, Com.currentHealth, Com.doubledamage));
+        var clock = Text("Clock");
+        Do("wait 2");
+        Assert.Equal(clock, Text("Clock"));
+        var avatar = Me;
+        Do("hold LeftBracket+RightBracket 0.02", "wait 0.1");
+        Assert.True(avatar == null);
+        Assert.NotNull(Me);
+        Assert.Equal("Arena", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Do("wait 1");
+        Assert.Equal("423", Text("Clock"));
+        Do("hold Escape 0.02", "click Disconnect", "wait 0.1");
+        Assert.False(PhotonNetwork.InRoom);
+        Assert.Equal("Menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void Job09_MatchClockAndEndOfTime()
+    {
+        Match(1);
+        Assert.Equal("GrandClock: \"5\" red", Show("GrandClock"));
+        Do("wait 2");
+        Assert.Equal("422", Text("Clock"));
+        Do("wait 3");
+        Assert.Equal("GrandClock: \"180\"", Show("GrandClock"));
+        Do("wait 180.5");
+        Assert.Equal("GrandClock: \"419\"", Show("GrandClock"));
+        Do("wait 239.5");
+        Assert.Equal("Time up, Blue won. Diconnecting in 9", Text("GameText"));
+        Do("wait 7");
+        Assert.Equal("Time up, Blue won. Diconnecting in 2", Text("GameText"));
+        Do("wait 1.1");
+        Assert.Equal("Menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.False(Engine.QuitRequested);
+    }
+
+    [Fact]
+    public void Job09_LeavingTheGrandtimerAreaQuits()
+    {
+        Match(1);
+        Place("PlayerAvatar(Clone)", new Vector3(-20, 0, -4));
+        Do("wait 0.1");
+        Assert.Equal("Grandtimer", Get<Grandtimer>("Grandtimer").Players.Single() == Me ? "Grandtimer" : "");
+        Assert.False(Engine.QuitRequested);
+        Place("PlayerAvatar(Clone)", new Vector3(-20, 0, 0));
+        Do("wait 0.1");
+        Assert.True(Engine.QuitRequested);
+    }
 }

@@ -82,7 +82,7 @@ public static class Host
             switch (c)
             {
                 case Text t: Put('"' + t.text + '"'); break;
-                case TextMesh t: Put('"' + t.text + '"'); break;
+                case TextMesh t: Put('"' + t.text + '"' + (t.color == Color.white ? "" : " " + t.color)); break;
                 case Slider sl: Put(sl.value.ToString("0.##", CultureInfo.InvariantCulture) + "/" + sl.maxValue.ToString(CultureInfo.InvariantCulture)); break;
                 case Button _: Put("[" + g.name + "]"); break;
                 case Dropdown d: Put("option " + d.value); break;
