@@ -17,7 +17,7 @@ public abstract class Play
     protected static string Do(params string[] commands) => string.Concat(commands.Select(Host.Do));
     protected static T Get<T>(string name) => Host.Find(name).GetComponent<T>();
     protected static string Text(string name) => Get<Text>(name).text;
-    protected static string Show(string name) => Do("show " + name).Trim();
+    protected static string Show(string name) => Do("show " + name).Split('\n').FirstOrDefault(l => l.StartsWith(name + ":"));
     protected static void Place(string name, Vector3 p) => Do(string.Format(CultureInfo.InvariantCulture, "place {0} {1} {2} {3}", name, p.x, p.y, p.z));
 
     protected static GameObject Me => Host.Find("PlayerAvatar(Clone)");

@@ -19,8 +19,8 @@ public static class Scenes
         Engine.AddScene("Menu", Menu);
         Engine.AddScene("Arena", Arena);
         Engine.AddScene("Tutorial", Tutorial);
-        Engine.AddPrefab("17mm", () => Bullet("17mm", "bullets", 0.1f));
-        Engine.AddPrefab("42mm", () => Bullet("42mm", "bigbullets", 0.2f));
+        Engine.AddPrefab("17mm", () => Bullet("17mm", "bullets", 0.02f));
+        Engine.AddPrefab("42mm", () => Bullet("42mm", "bigbullets", 0.05f));
         Engine.AddPrefab("MIsil", () =>
         {
             var m = Obj("MIsil");
