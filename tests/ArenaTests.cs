@@ -126,7 +126,7 @@ public class ArenaTests : Play
         Assert.False(Com.ded);
         Do("hold V 0.4");
         Assert.True(Com.ded);
-        Assert.Equal("Infantry(Clone): black", Show("Infantry(Clone)"));
+        Assert.StartsWith("Infantry(Clone): black", Show("Infantry(Clone)"));
         Do("hold W 0.5");
         Assert.Equal(new Vector3(0, 0, 10), Me.transform.position);
         Do("wait 4.4");

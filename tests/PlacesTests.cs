@@ -99,7 +99,7 @@ public class PlacesTests : Play
         at = green.transform.position;
         Place("PlayerAvatar(Clone)", new Vector3(at.x + 1, at.y - 0.1f, at.z));
         Do("hold Mouse0 0.02", "wait 0.1");
-        Assert.Equal($"{green.name}: red", Show(green.name));
+        Assert.StartsWith($"{green.name}: red", Show(green.name));
         Assert.Equal(1, wheel.getnumhit());
         Assert.Single(wheel.powerunes, r => r.GetComponent<MeshRenderer>().material.color == Color.green && r != green);
 
@@ -261,7 +261,7 @@ public class PlacesTests : Play
         Assert.Equal(("HealthbarText: \"150\"", "HealthbarBar: 100/100"), (Show("HealthbarText"), Show("HealthbarBar")));
         bar.TakeDamage(200);
         Do("wait 0.05");
-        Assert.Equal("Light(Clone): black", Show("Light(Clone)"));
+        Assert.StartsWith("Light(Clone): black", Show("Light(Clone)"));
         Assert.False(Host.Find("PlayerAvatar(Clone)").GetComponent<camerafollow>().detached);
         var at = Me.transform.position;
         Do("hold W 0.5");

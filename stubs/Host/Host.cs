@@ -86,7 +86,7 @@ public static class Host
                 case Slider sl: Put(sl.value.ToString("0.##", CultureInfo.InvariantCulture) + "/" + sl.maxValue.ToString(CultureInfo.InvariantCulture)); break;
                 case Button _: Put("[" + g.name + "]"); break;
                 case Dropdown d: Put("option " + d.value); break;
-                case Renderer r when r.sharedMaterial != null: Put(r.sharedMaterial.color); break;
+                case Renderer r when r.sharedMaterial != null: Put(r.sharedMaterial.color + " at " + g.transform.position); break;
                 case Rigidbody _:
                 case CharacterController _: Put("at " + g.transform.position + " facing " + g.transform.eulerAngles); break;
                 case Camera cam: Put("fov " + cam.fieldOfView); break;
