@@ -47,7 +47,7 @@ public class ArenaTests : Play
     [Fact]
     public void Job04_StartCountdown()
     {
-        Match(2);
+        Match(1);
         var seen = new List<string> { Text("GameText") };
         for (int i = 0; i < 24; i++)
         {

@@ -217,7 +217,7 @@ public class PlacesTests : Play
         var other = PhotonNetwork.Instantiate("PhotonPrefabs/PlayerAvatar", new Vector3(-10, 0, 10), Quaternion.identity);
         other.name = "OtherAvatar";
         Do("wait 4");
-        Place(other.name, new Vector3(0, 0, 11));
+        Place(other.name, new Vector3(0, 0, 11.5f));
         Do("wait 0.05");
         Assert.Equal("Pres U to give bullets", Text("GameText"));
         Do("hold U 0.02");

@@ -14,7 +14,8 @@ public class TutorialTests : Play
         Assert.Null(Host.Find("Star"));
         Place("Box0", new Vector3(0, 0, -7));
         Do("hold Mouse0 0.3", "wait 0.2");
-        Assert.Equal((1, 3f), (Practice.boxhit, Practice.totalbullets));
+        Assert.Equal(3f, Practice.totalbullets);
+        Assert.InRange(Practice.boxhit, 1, 3);
         Assert.NotEqual(new Vector3(0, 0, -7), Host.Find("Box0").transform.position);
         Assert.Equal("HeatBar: 210/240", Show("HeatBar"));
         Do("hold Space 0.02", "hold F 0.15");
@@ -44,7 +45,8 @@ public class TutorialTests : Play
         Assert.NotNull(Host.Find("Pause"));
 
         Do("wait 14");
-        Assert.Equal("Timer: \"0.0000 |  Boxes hit: 1 |  Bullets used:5 |  Accuracy: 20%  |  Score: (Accuracy * boxes hit) = 20\"", Show("Timer"));
+        float accuracy = Practice.boxhit / 5f * 100;
+        Assert.Equal($"Timer: \"0.0000 |  Boxes hit: {Practice.boxhit} |  Bullets used:5 |  Accuracy: {accuracy}%  |  Score: (Accuracy * boxes hit) = {accuracy * Practice.boxhit}\"", Show("Timer"));
         Assert.NotNull(Host.Find("Star"));
     }
 

@@ -216,8 +216,8 @@ public static class Scenes
         Add<TextMesh>(tag);
         Add<PhotonView>(tag);
         Add<EnemyNumberCoutner>(tag);
-        var sphere = Obj("EngineeringSphere", 0, 0, 0, t);
-        Add<SphereCollider>(sphere, ("isTrigger", true), ("radius", 1.5f));
+        var sphere = Obj("EngineeringSphere", 0, 0, 1.5f, t);
+        Add<SphereCollider>(sphere, ("isTrigger", true), ("radius", 0.5f));
         Add<PhotonView>(sphere);
         Add<Bullet_Transfer>(sphere);
         var camera = Add<Camera>(view);
