@@ -33,6 +33,12 @@ public static class Host
     // Runs one command and returns what it prints.
     public static string Do(string command)
     {
+        try { return Command(command); }
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException) { return "unknown command: " + command + "\n"; }
+    }
+
+    static string Command(string command)
+    {
         var w = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return "";
         float F(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);

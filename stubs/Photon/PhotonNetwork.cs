@@ -140,5 +140,5 @@ namespace Photon.Pun
         public object ReceiveNext() => data.Dequeue();
     }
 
-    public struct PhotonMessageInfo { public Player Sender; }
+    public struct PhotonMessageInfo { }
 }

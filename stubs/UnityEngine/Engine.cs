@@ -279,7 +279,7 @@ namespace UnityEngine
         public static void Quit() => Engine.QuitRequested = true;
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
     public static class Cursor { public static CursorLockMode lockState; }
 
     public static class PlayerPrefs

@@ -16,7 +16,6 @@ namespace UnityEngine
     {
         [SerializeField] Material shared;
         [SerializeField] bool instanced;
-        public bool enabled = true;
         public Material sharedMaterial { get => shared; set { shared = value; instanced = false; } }
         // as in Unity, reading material gives this renderer its own copy of the shared one
         public Material material
