@@ -50,10 +50,8 @@ namespace UnityEngine
         // Builds a prefab or other asset: its scripts get no Awake, OnEnable or Start until it is instantiated.
         public static GameObject Asset(Func<GameObject> build)
         {
-            var saved = collecting;
-            collecting = new List<MonoBehaviour>();
-            var go = build();
-            collecting = saved;
+            GameObject go = null;
+            Collect(() => go = build());
             foreach (var t in Tree(go.transform)) { t.gameObject.asset = true; objects.Remove(t.gameObject); }
             behaviours.RemoveAll(b => b.gameObject.asset);
             return go;
@@ -72,7 +70,6 @@ namespace UnityEngine
             Each("Update");
             foreach (var i in invokes.Where(i => i.due <= now + 1e-9).ToList())
             {
-                if (i.owner == null) { invokes.Remove(i); continue; }
                 if (i.rate > 0) i.due += i.rate; else invokes.Remove(i);
                 i.owner.Call(i.method, new object[0]);
             }
@@ -106,12 +103,19 @@ namespace UnityEngine
             if (index < 0) return;
             active = new Scene(scenes[index].name, index);
             levelLoadTime = now;
-            collecting = new List<MonoBehaviour>();
-            scenes[index].build();
-            var built = collecting;
-            collecting = null;
-            Activate(built);
+            Activate(Collect(scenes[index].build));
             SceneManager.sceneLoaded?.Invoke(active, LoadSceneMode.Single);
+        }
+
+        // Runs build with Awake and OnEnable held back, and returns the scripts that it added.
+        static List<MonoBehaviour> Collect(Action build)
+        {
+            var saved = collecting;
+            collecting = new List<MonoBehaviour>();
+            build();
+            var made = collecting;
+            collecting = saved;
+            return made;
         }
 
         internal static IEnumerable<Transform> Tree(Transform t) => new[] { t }.Concat(t.children.ToList().SelectMany(Tree));
@@ -180,17 +184,16 @@ namespace UnityEngine
         {
             var source = (original as Component)?.gameObject ?? (GameObject)original;
             var map = new Dictionary<Object, Object>();
-            var saved = collecting;
-            collecting = new List<MonoBehaviour>();
-            var copy = CopyTree(source, map);
-            copy.name = source.name + "(Clone)";
-            foreach (var pair in map.ToList()) if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
-            if (parent != null) copy.transform.SetParent(parent);
-            if (position.HasValue) copy.transform.position = position.Value;
-            if (rotation.HasValue) copy.transform.rotation = rotation.Value;
-            var made = collecting;
-            collecting = saved;
-            if (saved != null) saved.AddRange(made); else Activate(made);
+            var made = Collect(() =>
+            {
+                var copy = CopyTree(source, map);
+                copy.name = source.name + "(Clone)";
+                foreach (var pair in map.ToList()) if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
+                if (parent != null) copy.transform.SetParent(parent);
+                if (position.HasValue) copy.transform.position = position.Value;
+                if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+            });
+            if (collecting != null) collecting.AddRange(made); else Activate(made);
             return map[original];
         }
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)

@@ -64,7 +64,6 @@ namespace UnityEngine
         public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
         public T[] GetComponentsInChildren<T>() => Engine.Tree(transform).SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T GetComponentInParent<T>()
         {
             for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }

@@ -109,6 +109,7 @@ namespace UnityEngine
             }
             var cols = Colliders().ToList();
             var boxes = cols.Select(Box).ToList();
+            var bodies = cols.Select(c => c.attachedRigidbody).ToList();
             var now = new Dictionary<(Collider, Collider), bool>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
@@ -118,7 +119,7 @@ namespace UnityEngine
                     var (bmin, bmax) = boxes[j];
                     if (amax.x < bmin.x || bmax.x < amin.x || amax.y < bmin.y || bmax.y < amin.y || amax.z < bmin.z || bmax.z < amin.z) continue;
                     if (ignored.Contains((Math.Min(a.gameObject.layer, b.gameObject.layer), Math.Max(a.gameObject.layer, b.gameObject.layer)))) continue;
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody ra = bodies[i], rb = bodies[j];
                     if (ra != null && ra == rb) continue;
                     bool trigger = a.isTrigger || b.isTrigger, cc = a is CharacterController || b is CharacterController;
                     if (trigger ? ra != null || rb != null || cc : (ra != null || rb != null) && !cc) now[(a, b)] = trigger;
