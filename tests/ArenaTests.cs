@@ -10,7 +10,7 @@ public class ArenaTests : Play
     public void Job03_MatchStartAndSpawn()
     {
         Match(1);
-        Assert.Equal("Arena", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("Arena", SceneName);
         Assert.Equal(new Vector3(0, 0, 10), Me.transform.position);
         Assert.Equal(1, Get<PhotonPlayer>("PhotonNetworkPlayer(Clone)").myTeam);
         Assert.Equal(2, gamesetup.GS.teamnum);
@@ -191,12 +191,12 @@ public class ArenaTests : Play
         Do("hold LeftBracket+RightBracket 0.02", "wait 0.1");
         Assert.True(avatar == null);
         Assert.NotNull(Me);
-        Assert.Equal("Arena", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("Arena", SceneName);
         Do("wait 1");
         Assert.Equal("423", Text("Clock"));
         Do("hold Escape 0.02", "click Disconnect", "wait 0.1");
         Assert.False(PhotonNetwork.InRoom);
-        Assert.Equal("Menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("Menu", SceneName);
     }
 
     [Fact]
@@ -215,7 +215,7 @@ public class ArenaTests : Play
         Do("wait 7");
         Assert.Equal("Time up, Blue won. Diconnecting in 2", Text("GameText"));
         Do("wait 1.1");
-        Assert.Equal("Menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("Menu", SceneName);
         Assert.False(Engine.QuitRequested);
     }
 

@@ -22,15 +22,13 @@ public class MenuTests : Play
         Assert.NotNull(Host.Find("Hero2"));
         Assert.Null(Host.Find("Infan1"));
         Do("click Start", "wait 1", "hold Escape 0.02", "click Disconnect", "wait 0.1");
-        Assert.Equal(0, SceneManagement().buildIndex);
+        Assert.Equal("Menu", SceneName);
         Assert.Equal(3, Playerinfo.PI.role);
         Assert.Equal(2, Playerinfo.PI.chassis);
         Do("click Start", "wait 1");
         Assert.Equal(2, Setup.Chassis_type);
         Assert.Equal(1, Setup.Barrel_type);
     }
-
-    static UnityEngine.SceneManagement.Scene SceneManagement() => UnityEngine.SceneManagement.SceneManager.GetActiveScene();
 
     [Fact]
     public void Job02_LobbyAndRoom()

@@ -46,7 +46,7 @@ public class PlacesTests : Play
         Do("wait 1");
         Assert.Equal("Time up, Blue won. Diconnecting in 9", Text("GameText"));
         Do("wait 9");
-        Assert.Equal("Menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("Menu", SceneName);
     }
 
     [Fact]

@@ -20,6 +20,7 @@ public abstract class Play
     protected static string Show(string name) => Do("show " + name).Split('\n').FirstOrDefault(l => l.StartsWith(name + ":"));
     protected static void Place(string name, Vector3 p) => Do(string.Format(CultureInfo.InvariantCulture, "place {0} {1} {2} {3}", name, p.x, p.y, p.z));
 
+    protected static string SceneName => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
     protected static GameObject Me => Host.Find("PlayerAvatar(Clone)");
     protected static AvatarCom Com => Me.GetComponent<AvatarCom>();
     protected static AvatarSetup Setup => Me.GetComponent<AvatarSetup>();
