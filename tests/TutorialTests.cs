@@ -54,7 +54,9 @@ public class TutorialTests : Play
     public void Practice_HeatStopsTheGunAndResultNeedsHits()
     {
         Host.Start("Tutorial");
-        Do("click Start", "hold Mouse0 5");
+        Do("click Start");
+        for (int k = 0; k < 3; k++) Place("Box" + k, new Vector3(20, 0, k));
+        Do("hold Mouse0 5");
         int fired = (int)Practice.totalbullets;
         Do("hold Mouse0 2");
         Assert.InRange(Practice.totalbullets - fired, 6, 10);
