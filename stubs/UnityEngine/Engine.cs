@@ -58,7 +58,7 @@ namespace UnityEngine
         }
         public static void AddPrefab(string path, Func<GameObject> build) => resources[path] = Asset(build);
 
-        public static void LoadNow(string name) { sceneToLoad = scenes.FindIndex(s => s.name == name); EndOfFrame(); }
+        public static void LoadNow(string name) { SceneManager.LoadScene(name); EndOfFrame(); }
 
         public static void Frame()
         {

@@ -72,15 +72,14 @@ namespace UnityEngine
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
-            var key = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
-            if (ignore) ignored.Add(key); else ignored.Remove(key);
+            if (ignore) ignored.Add(Layers(layer1, layer2)); else ignored.Remove(Layers(layer1, layer2));
         }
+        static (int, int) Layers(int a, int b) => (Math.Min(a, b), Math.Max(a, b));
 
         static IEnumerable<Collider> Colliders() => Engine.Live().SelectMany(g => g.components).OfType<Collider>().Where(c => c.Live);
-        static (Vector3 min, Vector3 max) Box(Collider c)
+        static (Vector3 min, Vector3 max) Box(Collider c, Rigidbody rb)
         {
             Vector3 p = c.transform.position, h = c.Half, min = p - h, max = p + h;
-            var rb = c.attachedRigidbody;
             if (rb != null)
             {
                 var q = rb.from + (p - rb.transform.position);
@@ -92,7 +91,7 @@ namespace UnityEngine
 
         public static Collider[] OverlapSphere(Vector3 position, float radius) => Colliders().Where(c =>
         {
-            var (min, max) = Box(c);
+            var (min, max) = Box(c, c.attachedRigidbody);
             var d = new Vector3(Math.Clamp(position.x, min.x, max.x), Math.Clamp(position.y, min.y, max.y), Math.Clamp(position.z, min.z, max.z)) - position;
             return d.sqrMagnitude <= radius * radius;
         }).ToArray();
@@ -108,8 +107,8 @@ namespace UnityEngine
                 rb.transform.position += rb.velocity * dt;
             }
             var cols = Colliders().ToList();
-            var boxes = cols.Select(Box).ToList();
             var bodies = cols.Select(c => c.attachedRigidbody).ToList();
+            var boxes = cols.Select((c, i) => Box(c, bodies[i])).ToList();
             var now = new Dictionary<(Collider, Collider), bool>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
@@ -118,7 +117,7 @@ namespace UnityEngine
                     var (amin, amax) = boxes[i];
                     var (bmin, bmax) = boxes[j];
                     if (amax.x < bmin.x || bmax.x < amin.x || amax.y < bmin.y || bmax.y < amin.y || amax.z < bmin.z || bmax.z < amin.z) continue;
-                    if (ignored.Contains((Math.Min(a.gameObject.layer, b.gameObject.layer), Math.Max(a.gameObject.layer, b.gameObject.layer)))) continue;
+                    if (ignored.Contains(Layers(a.gameObject.layer, b.gameObject.layer))) continue;
                     Rigidbody ra = bodies[i], rb = bodies[j];
                     if (ra != null && ra == rb) continue;
                     bool trigger = a.isTrigger || b.isTrigger, cc = a is CharacterController || b is CharacterController;

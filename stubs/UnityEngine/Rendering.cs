@@ -1,15 +1,12 @@
 // Stand-in for Unity's rendering components. Nothing is drawn: the host prints what they hold.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public class Material : Object
     {
         public Color color = Color.white;
-        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         public Material() { name = "Material"; }
-        public Material(Material source) { name = source.name; color = source.color; colors = new Dictionary<string, Color>(source.colors); }
-        public void SetColor(string name, Color value) { if (name == "_Color") color = value; else colors[name] = value; }
+        public Material(Material source) { name = source.name; color = source.color; }
+        public void SetColor(string name, Color value) { if (name == "_Color") color = value; }
     }
 
     public class Renderer : Component
