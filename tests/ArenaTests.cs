@@ -225,7 +225,7 @@ public class ArenaTests : Play
         Match(1);
         Place("PlayerAvatar(Clone)", new Vector3(-20, 0, -4));
         Do("wait 0.1");
-        Assert.Equal("Grandtimer", Get<Grandtimer>("Grandtimer").Players.Single() == Me ? "Grandtimer" : "");
+        Assert.Same(Me, Get<Grandtimer>("Grandtimer").Players.Single());
         Assert.False(Engine.QuitRequested);
         Place("PlayerAvatar(Clone)", new Vector3(-20, 0, 0));
         Do("wait 0.1");

@@ -262,7 +262,7 @@ public class PlacesTests : Play
         bar.TakeDamage(200);
         Do("wait 0.05");
         Assert.StartsWith("Light(Clone): black", Show("Light(Clone)"));
-        Assert.False(Host.Find("PlayerAvatar(Clone)").GetComponent<camerafollow>().detached);
+        Assert.False(Me.GetComponent<camerafollow>().detached);
         var at = Me.transform.position;
         Do("hold W 0.5");
         Assert.Equal(at, Me.transform.position);
