@@ -134,6 +134,8 @@ public class ArenaTests : Play
         Assert.Equal(200, Setup.HP);
         Do("hold Mouse0 0.1");
         Assert.Contains("17mm(Clone)", Do("show 17mm"));
+        Do("wait 5", "hold W 0.5");
+        Assert.True(Me.transform.position.z > 10);
     }
 
     [Fact]

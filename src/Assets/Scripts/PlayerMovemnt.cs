@@ -116,6 +116,7 @@ public class Playermovement : MonoBehaviour
                 yield return new WaitForSeconds(1);
                 Respawn_Time--;
             }
+            ded = false;
             is_Timing = false;
         }
     }
