@@ -33,13 +33,17 @@ public class PlacesTests : Play
         Assert.Equal(("BlueBaseText: \"4990\"", "BlueBaseBar: 4990/5000"), (Show("BlueBaseText"), Show("BlueBaseBar")));
 
         Match(3);
-        Do("hold I 0.02", "hold V 0.02");
-        ShootPlate("BluePlate", 2);
-        Assert.Equal(4800, BlueBase);
-        ShootPlate("BlueBottomPlate", 2);
-        Assert.Equal(4300, BlueBase);
+        Do("hold V 0.02");
+        ShootPlate("BlueStationPlate", 2);
+        Assert.Equal(("BlueStationHealth: \"1800\"", true), (Show("BlueStationHealth"), Get<Base>("BlueBase").Isinvuln()));
         Do("wait 5", "hold P+L 0.02");
-        for (int i = 0; i < 5; i++) ShootPlate("BlueBottomPlate", 2);
+        for (int i = 0; i < 5; i++) ShootPlate("BlueStationPlate", 2);
+        Assert.Equal(("BlueStationHealth: \"*_*\"", false), (Show("BlueStationHealth"), Get<Base>("BlueBase").Isinvuln()));
+        ShootPlate("BluePlate", 2);
+        Assert.Equal(4600, BlueBase);
+        ShootPlate("BlueBottomPlate", 2);
+        Assert.Equal(3600, BlueBase);
+        for (int i = 0; i < 4; i++) ShootPlate("BlueBottomPlate", 2);
         Assert.Equal("BlueBaseHealth: \"*_*\"", Show("BlueBaseHealth"));
         Assert.NotNull(Host.Find("Endgame(Clone)"));
         Assert.Equal("Game over, Disconnecting in a moment.", Text("GameText"));
@@ -120,28 +124,30 @@ public class PlacesTests : Play
         var island = Get<topoftheisland>("Island");
         var economy = Get<Economy>("Economy");
         Assert.Equal("Gold: \"200\"", Show("Gold"));
-        Do("wait 21");
-        Assert.Equal(4, island.Droped.Count);
-        int each = island.Droped[0].GetComponent<Big_mineral>().Big() ? 4 : 1;
+        Do("wait 27");
+        Assert.Equal(5, island.Droped.Count);
+        Assert.All(island.Droped, m => Assert.Equal(0, m.transform.position.y));
         Place("PlayerAvatar(Clone)", new Vector3(14, 0, 8));
-        Do("wait 0.05", "hold U 0.02");
+        int count = 0;
+        for (int left = 4; left >= 0; left--)
+        {
+            count += island.Droped.Last().GetComponent<Big_mineral>().Big() ? 4 : 1;
+            Do("wait 1", "hold U 0.02");
+            Assert.Equal((count, left), (Me.GetComponent<Engineer>().Count(), island.Droped.Count));
+        }
+        Assert.Equal(4 + 4 + 1 + 1 + 1, count);
         Assert.Equal("\n Press U to get large mineral.", Text("GameText"));
-        Assert.Equal(each, Me.GetComponent<Engineer>().Count());
-        Assert.Equal(3, island.Droped.Count);
-        Do("hold U 0.02");
-        Assert.Equal(each, Me.GetComponent<Engineer>().Count());
-        Do("wait 1", "hold U 0.02");
-        Assert.Equal(2 * each, Me.GetComponent<Engineer>().Count());
+        Assert.DoesNotContain("Mineral", Do("show Mineral"));
         Assert.DoesNotContain("couldn't be called", Log.ToString());
 
         Place("PlayerAvatar(Clone)", new Vector3(10, 0, 0));
         Do("wait 0.05");
         Assert.Equal(0, Me.GetComponent<Engineer>().Count());
         Do("hold U 0.02");
-        Assert.Equal(each == 4 ? 800 : 350, economy.Gold);
+        Assert.Equal(200 + 300 + 300 + 3 * 75, economy.Gold);
         Do("wait 38");
         Assert.Equal($"Gold: \"{economy.Gold}\"", Show("Gold"));
-        Assert.Equal(each == 4 ? 900 : 450, economy.Gold);
+        Assert.Equal(1025 + 100, economy.Gold);
     }
 
     [Fact]

@@ -12,11 +12,11 @@ public class TutorialTests : Play
         Host.Start("Tutorial");
         Do("click Start");
         Assert.Null(Host.Find("Star"));
-        Place("Box0", new Vector3(0, 0, -7));
+        Place("Box0", new Vector3(0, 1, -7));
         Do("hold Mouse0 0.3", "wait 0.2");
         Assert.Equal(3f, Practice.totalbullets);
         Assert.InRange(Practice.boxhit, 1, 3);
-        Assert.NotEqual(new Vector3(0, 0, -7), Host.Find("Box0").transform.position);
+        Assert.NotEqual(new Vector3(0, 1, -7), Host.Find("Box0").transform.position);
         Assert.Equal("HeatBar: 210/240", Show("HeatBar"));
         Do("hold Space 0.02", "hold F 0.15");
         Assert.Equal(4f, Practice.totalbullets);
@@ -24,9 +24,9 @@ public class TutorialTests : Play
 
         Do("hold L 0.02");
         var missile = Host.Find("MIsil(Clone)").transform;
-        Do("wait 0.5");
+        Do("wait 0.15");
         float pitch = missile.eulerAngles.x;
-        Do("wait 0.3");
+        Do("wait 0.15");
         Assert.True(missile.eulerAngles.x > pitch);
         Do("wait 0.5");
         Assert.Null(Host.Find("MIsil(Clone)"));
@@ -35,7 +35,7 @@ public class TutorialTests : Play
         Do("hold W 0.5");
         Assert.True(body.position.z > -10);
         Do("hold Space 0.02");
-        Assert.True(body.position.y > 0);
+        Assert.True(body.position.y > 1);
         Do("hold P 0.02");
         Assert.Equal(180, body.eulerAngles.y, 1);
         Do("axis Mouse X 1 0.5");

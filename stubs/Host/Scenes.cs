@@ -117,7 +117,11 @@ public static class Scenes
             Add<Basehealthbar>(health, ("Besa", main));
             var station = Obj(team + "Station", 5, 0, z);
             Add<PhotonView>(station);
-            Add<Base>(station, ("IStation", true), ("myBase", main));
+            var power = Add<Base>(station, ("IStation", true), ("myBase", main));
+            Add<Baseplates>(Trigger(Obj(team + "StationPlate", 5, 1.5f, z, station.transform), 1));
+            var label = Obj(team + "StationHealth", 5, 3, z, station.transform);
+            Add<TextMesh>(label);
+            Add<Basehealthbar>(label, ("Besa", power));
         }
         foreach (var (team, number, z) in new[] { ("Red", 1, 12f), ("Blue", 2, -12f) })
         {
@@ -169,7 +173,7 @@ public static class Scenes
         Add<topoftheisland>(island, ("Minerals", minerals));
     }
 
-    // build index 2
+    // build index 2: the player stands a metre above the ground
     static void Tutorial()
     {
         Add<Playerinfo>(Obj("Playerinfo"), ("allroles", roles));
@@ -178,9 +182,9 @@ public static class Scenes
         var practice = Add<lmao>(l, ("Star", star), ("Timer", Label("Timer", l.transform)));
         Button("Start", star.transform, practice.StartGame);
         for (int k = 0; k < 3; k++) Add<targetpractice>(Paint(Trigger(Obj("Box" + k), 1), Color.white).gameObject, ("ragne", 5), ("lul", practice));
-        var player = Obj("Player", 0, 0, -10);
+        var player = Obj("Player", 0, 1, -10);
         var body = Add<Rigidbody>(player, ("useGravity", false));
-        var camera = Add<Camera>(Obj("Camera", 0, 0.5f, -10));
+        var camera = Add<Camera>(Obj("Camera", 0, 1.5f, -10));
         Add<camerafollow>(camera.gameObject, ("target", player.transform), ("offset", new Vector3(0, 0.5f, 0)));
         var pause = Obj("Pause", 0, 0, 0, player.transform);
         pause.SetActive(false);

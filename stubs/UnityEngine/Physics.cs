@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics: colliders overlap as world-space boxes (a moving Rigidbody's box covers the whole
 // step), Rigidbody moves by its velocity, CharacterController moves and stands on the ground plane y = 0.
+// A Rigidbody under gravity stops falling there too; a solid one landing gets OnCollisionEnter (no collider: the ground).
 // Trigger pairs send OnTriggerEnter/Stay/Exit, solid pairs OnCollisionEnter, where one side has a Rigidbody
 // (or, for triggers, is a CharacterController); a CharacterController meets solid colliders through Move only.
 using System;
@@ -105,6 +106,12 @@ namespace UnityEngine
                 rb.velocity += rb.force * (dt / rb.mass);
                 rb.force = Vector3.zero;
                 rb.transform.position += rb.velocity * dt;
+                var p = rb.transform.position;
+                if (!rb.useGravity || p.y >= 0) continue;
+                rb.transform.position = new Vector3(p.x, 0, p.z);
+                rb.velocity.y = 0;
+                if (rb.from.y > 0 && rb.gameObject.components.OfType<Collider>().Any(c => c.Live && !c.isTrigger))
+                    foreach (var s in rb.gameObject.components.OfType<MonoBehaviour>().ToList()) s.Send("OnCollisionEnter", new Collision());
             }
             var cols = Colliders().ToList();
             var bodies = cols.Select(c => c.attachedRigidbody).ToList();

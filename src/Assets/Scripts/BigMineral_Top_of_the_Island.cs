@@ -59,7 +59,7 @@ public class topoftheisland : MonoBehaviour
         }
         if (Input.GetKeyDown(KeyCode.U) && Droped.Count > 0)
         {
-            if(Droped[0].GetComponent<Big_mineral>().Big() == true)
+            if(Droped[Droped.Count - 1].GetComponent<Big_mineral>().Big() == true)
             {
                 other.GetComponent<Engineer>().Acquire(4);
             }
