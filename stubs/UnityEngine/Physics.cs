@@ -39,9 +39,7 @@ namespace UnityEngine
             isGrounded = p.y <= 0;
             if (isGrounded) p.y = 0;
             transform.position = p;
-            if (isGrounded)
-                foreach (var b in gameObject.components.OfType<MonoBehaviour>().ToList())
-                    b.Send("OnControllerColliderHit", new ControllerColliderHit { controller = this, normal = Vector3.up, point = p });
+            if (isGrounded) Physics.Tell(gameObject, "OnControllerColliderHit", new ControllerColliderHit { controller = this, normal = Vector3.up, point = p });
         }
     }
     public class ControllerColliderHit
@@ -111,7 +109,7 @@ namespace UnityEngine
                 rb.transform.position = new Vector3(p.x, 0, p.z);
                 rb.velocity.y = 0;
                 if (rb.from.y > 0 && rb.gameObject.components.OfType<Collider>().Any(c => c.Live && !c.isTrigger))
-                    foreach (var s in rb.gameObject.components.OfType<MonoBehaviour>().ToList()) s.Send("OnCollisionEnter", new Collision());
+                    Tell(rb.gameObject, "OnCollisionEnter", new Collision());
             }
             var cols = Colliders().ToList();
             var bodies = cols.Select(c => c.attachedRigidbody).ToList();
@@ -145,8 +143,13 @@ namespace UnityEngine
         static void Both((Collider a, Collider b) pair, string message, bool collision)
         {
             foreach (var (self, other) in new[] { (pair.a, pair.b), (pair.b, pair.a) })
-                foreach (var s in self.gameObject.components.OfType<MonoBehaviour>().ToList())
-                    s.Send(message, collision ? new Collision { collider = other } : (object)other);
+                Tell(self.gameObject, message, collision ? new Collision { collider = other } : (object)other);
+        }
+
+        // sends the message to every script on the object
+        internal static void Tell(GameObject go, string message, object arg)
+        {
+            foreach (var s in go.components.OfType<MonoBehaviour>().ToList()) s.Send(message, arg);
         }
     }
 }
