@@ -16,6 +16,7 @@ public class ArenaTests : Play
         Assert.Equal(2, gamesetup.GS.teamnum);
         Assert.Equal(1, Com.Team);
         Assert.Equal("NameTag: \"1\"", Show("NameTag"));
+        Assert.Equal(Me.GetComponent<PhotonView>().ViewID / 1000, Get<PhotonView>("NameTag").ViewID / 1000);
         Match(6);
         Assert.Equal(new Vector3(0, 0, 14), Me.transform.position);
         Match(7);
@@ -136,6 +137,18 @@ public class ArenaTests : Play
         Assert.Contains("17mm(Clone)", Do("show 17mm"));
         Do("wait 5", "hold W 0.5");
         Assert.True(Me.transform.position.z > 10);
+        var at = Me.transform.position;
+        Do("hold V 0.4", "hold W 0.5");
+        Assert.Equal(at, Me.transform.position);
+
+        // another player's blue avatar flashes on this client and turns blue again
+        var other = PhotonNetwork.Instantiate("PhotonPrefabs/PlayerAvatar", new Vector3(0, 0, -10), Quaternion.identity);
+        Do("wait 0.1");
+        var view = other.GetComponent<PhotonView>();
+        view.ViewID += 1000;
+        view.RPC("Turnred", RpcTarget.All);
+        view.RPC("Turnwhite", RpcTarget.All);
+        Assert.Equal(Color.blue, other.transform.GetChild(other.transform.childCount - 1).GetComponent<MeshRenderer>().sharedMaterial.color);
     }
 
     [Fact]

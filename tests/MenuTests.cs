@@ -55,6 +55,20 @@ public class MenuTests : Play
     }
 
     [Fact]
+    public void Job02_DelayedStartLoadsTheArenaOnce()
+    {
+        Host.Start("Menu");
+        MultiplayerSettings.multiplayerSetting.delayStart = true;
+        var waiting = new Room("Room3", new RoomOptions { MaxPlayers = 4 });
+        waiting.Players.Add(new Player(1, "1"));
+        PhotonServer.Rooms.Add(waiting);
+        Do("click Start", "wait 1");
+        Assert.Equal("Arena", SceneName);
+        Do("wait 2");
+        Assert.True(Time.timeSinceLevelLoad > 2);
+    }
+
+    [Fact]
     public void Job02_FullRoomIsPassedAndQuit()
     {
         Host.Start("Menu");

@@ -42,12 +42,14 @@ public class PlacesTests : Play
         ShootPlate("BluePlate", 2);
         Assert.Equal(4600, BlueBase);
         ShootPlate("BlueBottomPlate", 2);
-        Assert.Equal(3600, BlueBase);
-        for (int i = 0; i < 4; i++) ShootPlate("BlueBottomPlate", 2);
+        Assert.Equal(4000, BlueBase);
+        Assert.DoesNotContain("42mm", Do("show 42mm"));
+        for (int i = 0; i < 7; i++) ShootPlate("BlueBottomPlate", 2);
         Assert.Equal("BlueBaseHealth: \"*_*\"", Show("BlueBaseHealth"));
         Assert.NotNull(Host.Find("Endgame(Clone)"));
+        Do("wait 2.5");
         Assert.Equal("Game over, Disconnecting in a moment.", Text("GameText"));
-        Do("wait 1");
+        Do("wait 1.5");
         Assert.Equal("Time up, Blue won. Diconnecting in 9", Text("GameText"));
         Do("wait 9");
         Assert.Equal("Menu", SceneName);
@@ -128,6 +130,7 @@ public class PlacesTests : Play
         Assert.Equal(5, island.Droped.Count);
         Assert.All(island.Droped, m => Assert.Equal(0, m.transform.position.y));
         Place("PlayerAvatar(Clone)", new Vector3(14, 0, 8));
+        Do("hold V 0.02", "hold Mouse0 0.02", "wait 0.5");
         int count = 0;
         for (int left = 4; left >= 0; left--)
         {
@@ -145,6 +148,7 @@ public class PlacesTests : Play
         Assert.Equal(0, Me.GetComponent<Engineer>().Count());
         Do("hold U 0.02");
         Assert.Equal(200 + 300 + 300 + 3 * 75, economy.Gold);
+        Assert.Equal("Gold: \"1025\"", Show("Gold"));
         Do("wait 38");
         Assert.Equal($"Gold: \"{economy.Gold}\"", Show("Gold"));
         Assert.Equal(1025 + 100, economy.Gold);
@@ -202,8 +206,7 @@ public class PlacesTests : Play
         int ammo = Com.SetupAmmo;
         Place("PlayerAvatar(Clone)", new Vector3(-14, 0, 8));
         Do("wait 0.05");
-        Assert.True(Com.SetupAmmo > ammo);
-        Assert.Equal(0, (Com.SetupAmmo - ammo) % 3);
+        Assert.Equal(ammo + 3, Com.SetupAmmo);
         foreach (var (zone, factor) in new[] { ("FastCooling", 5), ("Cooling", 3) })
         {
             Place("PlayerAvatar(Clone)", Host.Find(zone).transform.position);

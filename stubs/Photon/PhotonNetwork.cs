@@ -96,6 +96,8 @@ namespace Photon.Pun
             foreach (var view in go.GetComponentsInChildren<PhotonView>()) view.ViewID = LocalPlayer.ActorNumber * 1000 + ++viewCount % 999;
             return go;
         }
+
+        public static void Destroy(GameObject targetGo) => UnityEngine.Object.Destroy(targetGo);
     }
 
     public class PhotonView : MonoBehaviour

@@ -137,11 +137,12 @@ namespace UnityEngine
             return methods[(type, name, args)] = found;
         }
 
-        // Sends a message by name, as Unity does: nothing if the script has no such method; an exception is logged.
+        // Sends a message by name, as Unity does: nothing if the script has no such method; an exception is logged;
+        // a method that returns IEnumerator runs as a coroutine.
         internal void Send(string message, params object[] args)
         {
             var m = Method(GetType(), message, args.Length);
-            if (m != null) Call(m, args);
+            if (m != null && Call(m, args) is IEnumerator routine) StartCoroutine(routine);
         }
         internal object Call(MethodInfo m, object[] args)
         {

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 public class Endgamescript : MonoBehaviour
 {   [SerializeField] GameObject[] AllPlayers;
     // Start is called before the first frame update
-    void Start()
+    IEnumerator Start()
     {   
         AllPlayers = GameObject.FindGameObjectsWithTag("Avatar");
         if(AllPlayers[0]!=null){
@@ -16,7 +16,7 @@ public class Endgamescript : MonoBehaviour
                 AllPlayers[i].GetComponent<AvatarCom>().Gametext.text = "Game over, Disconnecting in a moment.";
             }
           
-            StartCoroutine(Waitfor10Seconds());       
+            yield return StartCoroutine(Waitfor10Seconds());       
             Debug.Log("Second for loop with "+AllPlayers.Length);
             for(int i =0;i<=AllPlayers.Length-1;i++)
             {   

@@ -441,6 +441,7 @@ public class AvatarCom : MonoBehaviour
                 else MS.sharedMaterial = NolagMatArr[3];
 
             }
+            else if (NolagMatArr[1] != null) MS.sharedMaterial = NolagMatArr[1];
         }
     }
 

@@ -41,7 +41,7 @@ public class topoftheisland : MonoBehaviour
             return;
         }
 
-        if (other.GetComponent<AvatarCom>().myrole() == 4)
+        if (other.GetComponent<AvatarCom>().myrole() == 4 && other.GetComponent<PhotonView>().IsMine)
         {
             closeto = true;
         }
@@ -74,9 +74,9 @@ public class topoftheisland : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        closeto = false;
-        if (other.tag != "bullets" && other.GetComponent<AvatarCom>() != null)
+        if (other.tag != "bullets" && other.GetComponent<AvatarCom>() != null && other.GetComponent<PhotonView>().IsMine)
         {
+            closeto = false;
             other.GetComponent<AvatarCom>().runicTimer.text = "";
             other.GetComponent<AvatarCom>().Gametext.text = "";
         }

@@ -23,18 +23,15 @@ public class cooldownreductionarea : MonoBehaviour
                     AS.runicTimer.text = "";
 
                     Collider[] position = Physics.OverlapSphere(transform.position, 3f);
-                    foreach(Collider other2 in position)
+                    foreach(Collider other3 in position)
                     {
-                        foreach(Collider other3 in position)
+                        if (other3.GetComponent<AvatarCom>() != null)
                         {
-                            if (other3.GetComponent<AvatarCom>() != null)
+                            if (other3.GetComponent<AvatarCom>().myrole() != 4)
                             {
-                                if (other3.GetComponent<AvatarCom>().myrole() != 4)
-                                {
-                                    other3.GetComponent<AvatarCom>().stockAmmo(3);
-                                }
-                            } 
-                        }
+                                other3.GetComponent<AvatarCom>().stockAmmo(3);
+                            }
+                        } 
                     }
                     break;
                 case 3:

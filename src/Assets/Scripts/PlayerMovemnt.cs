@@ -117,6 +117,7 @@ public class Playermovement : MonoBehaviour
                 Respawn_Time--;
             }
             ded = false;
+            Respawn_Time = 10;
             is_Timing = false;
         }
     }

@@ -78,7 +78,7 @@ public class powerunemain : MonoBehaviour
                     
                 }
             }
-            PV.RPC("Lightitup", RpcTarget.All);
+            if (PhotonNetwork.IsMasterClient) PV.RPC("Lightitup", RpcTarget.All);
             numhit = 0;
         }
 
@@ -86,7 +86,7 @@ public class powerunemain : MonoBehaviour
 
     public void UpdateScore()
     {
-        PV.RPC("Updas", RpcTarget.All); ;
+        if (PhotonNetwork.IsMasterClient) PV.RPC("Updas", RpcTarget.All); ;
     }
 
     [PunRPC]
@@ -178,7 +178,7 @@ public class powerunemain : MonoBehaviour
 
     public void callPickone()
     {
-        if (getnumhit() >= 5)
+        if (getnumhit() >= 5 || !PhotonNetwork.IsMasterClient)
         {
             return;
         }

@@ -73,7 +73,7 @@ public class Phoom : Photon.Pun.MonoBehaviourPunCallbacks, IInRoomCallbacks
             if(waitingPlayers == 1){
                 restartTimer();
             }
-            if(Game == true)
+            if(Game == false)
             {
                 if(readytoStart)
                 {

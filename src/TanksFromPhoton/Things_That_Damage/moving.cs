@@ -10,7 +10,7 @@ public class moving : MonoBehaviour
    public bool pause;
    public GameObject pauseUI;
 
-   void FixedUpdate()
+   void Update()
    {
        if(Input.GetKeyDown(KeyCode.P)){
            rb.rotation = rb.rotation * Quaternion.Euler(0,180,0);

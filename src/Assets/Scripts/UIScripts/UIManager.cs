@@ -52,6 +52,7 @@ public class UIManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (!PV.IsMine) return;
         //If our ammunition is enabled, do the following:
         //Display current ammunition (from Avatar Setup script)
        if (AmmoText.enabled)

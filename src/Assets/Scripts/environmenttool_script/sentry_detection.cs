@@ -33,6 +33,7 @@ public class sentry_detection : MonoBehaviour
                 float min = 0;
                 foreach (GameObject x in Players)
                 {
+                    if (x == null) continue;
                     float dist = Mathf.Abs((x.transform.position - Sentry.transform.position).sqrMagnitude);
                     if (min == 0)
                     {
@@ -46,7 +47,7 @@ public class sentry_detection : MonoBehaviour
                 }
             }
 
-            if(Players[closest].transform != null)
+            if(Players[closest] != null)
             {
                 Debug.Log("I spot a player");
                 BR.getObject(Players[closest]);

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using Photon.Pun;
 
@@ -15,12 +16,12 @@ public class Bullet_Transfer : MonoBehaviour
         InvokeRepeating("WarmogsProc",0f,1f);
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if (Input.GetKeyDown(KeyCode.U)&&NearPlayer==true)
         {
             TransferCube = PhotonNetwork.Instantiate("Cube", transform.position, transform.rotation, 0);
-            Destroy(TransferCube, 0.3f);
+            StartCoroutine(DestroyCube(TransferCube));
             
         }
     }
@@ -53,5 +54,10 @@ public class Bullet_Transfer : MonoBehaviour
             this.GetComponentInParent<AvatarCom>().currentHealth = Mathf.Clamp((float)this.GetComponentInParent<AvatarCom>().currentHealth,0f,500f);
         }
         
+    }
+    IEnumerator DestroyCube(GameObject cube)
+    {
+        yield return new WaitForSeconds(0.3f);
+        PhotonNetwork.Destroy(cube);
     }
 }

@@ -9,7 +9,6 @@ public class EnemyNumberCoutner : MonoBehaviour
     {   
         names = GetComponent<TextMesh>();
         PV = GetComponent<PhotonView>();
-        PV.ViewID = 350 + Random.Range(0,100);
         AssignNum();
     }
 

@@ -19,7 +19,7 @@ public class Baseplates : MonoBehaviour
         {
             BP.GetComponentInParent<Base>().TakeDamage((other.GetComponent<bulletinfo>().AD)*3);
         }
-        if(other.tag=="mycan"&&other.attachedRigidbody!=null&&other.attachedRigidbody.velocity.magnitude>=2){
+        else if(other.tag=="mycan"&&other.attachedRigidbody!=null&&other.attachedRigidbody.velocity.magnitude>=2){
             BP.GetComponentInParent<Base>().TakeDamage(1250);
         } 
         else if(other.tag=="bigbullets"&&other.attachedRigidbody!=null&&other.attachedRigidbody.velocity.magnitude>=0)
@@ -30,6 +30,6 @@ public class Baseplates : MonoBehaviour
         {
              BP.GetComponentInParent<Base>().TakeDamage((other.GetComponent<bulletinfo>().AD));
         }
-        Destroy(other);
+        if(other.tag=="bullets"||other.tag=="bigbullets"||other.tag=="mycan") Destroy(other.gameObject);
     }
 }

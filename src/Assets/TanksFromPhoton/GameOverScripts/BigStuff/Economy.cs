@@ -29,6 +29,7 @@ public class Economy : MonoBehaviour
                 Gold+=75;
                 closeto--;
             }
+            PV.RPC("Broadcast",RpcTarget.AllBufferedViaServer,Gold);
             
         }
     }

@@ -45,7 +45,7 @@ public class Base : MonoBehaviour
         if(basehealth<=0 && !IStation && !Isgameover)
         {
             GameOver();
-            EndgameObject = PhotonNetwork.Instantiate("Endgame",transform.position,transform.rotation,0);
+            if(PhotonNetwork.IsMasterClient) EndgameObject = PhotonNetwork.Instantiate("Endgame",transform.position,transform.rotation,0);
         }
         
     }
