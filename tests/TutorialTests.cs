@@ -4,7 +4,7 @@ using Xunit;
 
 public class TutorialTests : Play
 {
-    static lmao Practice => Get<lmao>("lmao");
+    static TargetPracticeRound Practice => Get<TargetPracticeRound>("TargetPracticeRound");
 
     [Fact]
     public void Job18_TargetPractice()

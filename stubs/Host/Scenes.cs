@@ -67,19 +67,19 @@ public static class Scenes
             d.onValueChanged.AddListener(_ => { if (name.StartsWith("Infan")) menu.OnInfantry(); else menu.OnHero(); });
             Set(menu, name, d.gameObject);
         }
-        var lobby = Obj("Photonlobbr");
+        var lobby = Obj("PhotonLobby");
         var start = Button("Start", lobby.transform, null);
         var cancel = Button("Cancel", lobby.transform, null);
         cancel.gameObject.SetActive(false);
-        var lobbr = Add<Photonlobbr>(lobby, ("optionalstartbutton", start.gameObject), ("optionalcancelbutton", cancel.gameObject));
-        start.onClick.AddListener(lobbr.OnStatrclick);
-        cancel.onClick.AddListener(lobbr.OnCancel);
-        var room = Obj("Phoom");
+        var photonLobby = Add<PhotonLobby>(lobby, ("optionalstartbutton", start.gameObject), ("optionalcancelbutton", cancel.gameObject));
+        start.onClick.AddListener(photonLobby.OnStatrclick);
+        cancel.onClick.AddListener(photonLobby.OnCancel);
+        var room = Obj("PhotonRoom");
         Add<PhotonView>(room);
         var transition = Obj("SceneTransition", 0, 0, 0, room.transform);
         Add<SceneTransition>(transition, ("transition", Add<Animator>(transition)));
-        var phoom = Add<Phoom>(room, ("ST", transition));
-        Button("Quit", null, phoom.OnQuit);
+        var photonRoom = Add<PhotonRoom>(room, ("ST", transition));
+        Button("Quit", null, photonRoom.OnQuit);
         var chat = Obj("ChatGui");
         Add<ChatGui>(chat, ("CurrentChannelText", Label("ChatText", chat.transform)));
         foreach (var channel in new[] { "Region", "Lobby" })
@@ -103,7 +103,7 @@ public static class Scenes
         var timer = Trigger(Obj("Grandtimer", -20, 0, -4), 4);
         Add<PhotonView>(timer);
         Add<Grandtimer>(timer, ("cc", Add<TextMesh>(Obj("GrandClock", -20, 3, -4, timer.transform))));
-        Add<IgnoreCollisionscrit>(Obj("IgnoreCollisionscrit"));
+        Add<IgnoreCollisionScript>(Obj("IgnoreCollisionScript"));
         Add<ontriggerenter>(Trigger(Obj("ArenaArea"), 60));
         foreach (var (team, z) in new[] { ("Red", 25f), ("Blue", -25f) })
         {
@@ -177,9 +177,9 @@ public static class Scenes
     static void Tutorial()
     {
         Add<Playerinfo>(Obj("Playerinfo"), ("allroles", roles));
-        var l = Obj("lmao");
+        var l = Obj("TargetPracticeRound");
         var star = Obj("Star", 0, 0, 0, l.transform);
-        var practice = Add<lmao>(l, ("Star", star), ("Timer", Label("Timer", l.transform)));
+        var practice = Add<TargetPracticeRound>(l, ("Star", star), ("Timer", Label("Timer", l.transform)));
         Button("Start", star.transform, practice.StartGame);
         for (int k = 0; k < 3; k++) Add<targetpractice>(Paint(Trigger(Obj("Box" + k), 1), Color.white).gameObject, ("ragne", 5), ("lul", practice));
         var player = Obj("Player", 0, 1, -10);
@@ -219,7 +219,7 @@ public static class Scenes
         var tag = Obj("NameTag", 0, 1, 0, t);
         Add<TextMesh>(tag);
         Add<PhotonView>(tag);
-        Add<EnemyNumberCoutner>(tag);
+        Add<EnemyNumberCounter>(tag);
         var sphere = Obj("EngineeringSphere", 0, 0, 1.5f, t);
         Add<SphereCollider>(sphere, ("isTrigger", true), ("radius", 0.5f));
         Add<PhotonView>(sphere);

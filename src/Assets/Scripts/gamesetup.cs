@@ -21,7 +21,7 @@ public class gamesetup : MonoBehaviour
 
     public void DC(){
         Debug.Log("Pressable");
-        Destroy(Phoom.room.gameObject);
+        Destroy(PhotonRoom.room.gameObject);
         StartCoroutine(DisconnectLoad());
     }
 

@@ -6,7 +6,7 @@ public class targetpractice : MonoBehaviour
     public int ragne;
     public GameObject Targets;
 
-    public lmao lul;
+    public TargetPracticeRound lul;
     void Start()
     {
         Spawn = new Vector3(Random.Range(-ragne, ragne), Random.Range(-2, 2), Random.Range(-ragne, ragne));

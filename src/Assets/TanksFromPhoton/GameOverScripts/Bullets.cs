@@ -9,7 +9,7 @@ public class Bullets : MonoBehaviour
     private float attackrate = 1f/100;
     public float attackspeed;
     public Camera bulletsource;
-    public lmao lul;
+    public TargetPracticeRound lul;
     public float cooldownLimit;
     public float cooldownPerSecond;
     public Slider slider;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Photon.Pun;
-public class EnemyNumberCoutner : MonoBehaviour
+public class EnemyNumberCounter : MonoBehaviour
 {   
     [SerializeField] private TextMesh names;
     PhotonView PV;

@@ -2,9 +2,9 @@ using UnityEngine;
 using Photon.Pun;
 using Photon.Realtime;
 
-public class Photonlobbr : MonoBehaviourPunCallbacks
+public class PhotonLobby : MonoBehaviourPunCallbacks
 {
-    public static Photonlobbr lobby;
+    public static PhotonLobby lobby;
 
     public GameObject optionalstartbutton;
     public GameObject optionalcancelbutton;

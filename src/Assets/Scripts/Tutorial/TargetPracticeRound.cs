@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class lmao : MonoBehaviour
+public class TargetPracticeRound : MonoBehaviour
 {
     public GameObject Star;
     public Text Timer;

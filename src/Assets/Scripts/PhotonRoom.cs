@@ -5,9 +5,9 @@ using Photon.Realtime;
 using System.Collections;
 using UnityEngine.SceneManagement;
 
-public class Phoom : Photon.Pun.MonoBehaviourPunCallbacks, IInRoomCallbacks
+public class PhotonRoom : Photon.Pun.MonoBehaviourPunCallbacks, IInRoomCallbacks
 {
-    public static Phoom room;
+    public static PhotonRoom room;
     PhotonView PV;
     public bool Game;
     public int currentScence;
@@ -29,14 +29,14 @@ public class Phoom : Photon.Pun.MonoBehaviourPunCallbacks, IInRoomCallbacks
     void Awake() 
     {
           Application.targetFrameRate = 60;
-        if(Phoom.room == null)
+        if(PhotonRoom.room == null)
         {
-            Phoom.room = this;
+            PhotonRoom.room = this;
         }else
         {
-            if(Phoom.room != this){
-                Destroy(Phoom.room.gameObject);
-                Phoom.room = this;
+            if(PhotonRoom.room != this){
+                Destroy(PhotonRoom.room.gameObject);
+                PhotonRoom.room = this;
             }
         }
         DontDestroyOnLoad(this.gameObject);

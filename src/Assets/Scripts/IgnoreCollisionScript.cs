@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class IgnoreCollisionscrit : MonoBehaviour
+public class IgnoreCollisionScript : MonoBehaviour
 {
     [SerializeField]
     private Collider thisBox;
