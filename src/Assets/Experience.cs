@@ -17,7 +17,7 @@ public class Experience : MonoBehaviour
         AS = GetComponent<AvatarSetup>();
         AC = GetComponent<AvatarCom>();
         types = new int[2];
-        if (AS.returnchra() == 3)//hero
+        if (AS.returnchar() == 3)//hero
         {
             levels[0] = 80;
             levels[1] = 120;

@@ -16,7 +16,7 @@ public class Endgamescript : MonoBehaviour
                 AllPlayers[i].GetComponent<AvatarCom>().Gametext.text = "Game over, Disconnecting in a moment.";
             }
           
-            yield return StartCoroutine(Waitfor10Seconds());       
+            yield return StartCoroutine(Waitfor3Seconds());       
             Debug.Log("Second for loop with "+AllPlayers.Length);
             for(int i =0;i<=AllPlayers.Length-1;i++)
             {   
@@ -31,7 +31,7 @@ public class Endgamescript : MonoBehaviour
         
     }
 
-    IEnumerator Waitfor10Seconds()
+    IEnumerator Waitfor3Seconds()
     {   
         yield return new WaitForSeconds(3f);
     }

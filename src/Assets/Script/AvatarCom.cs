@@ -49,7 +49,7 @@ public class AvatarCom : MonoBehaviour
     public Text Cooldowntext; //heat text
 
     public TextMesh runicTimer; //text to show the timer.
-    private float thirtyseconds = 10f;
+    private float timeUp = 10f;
     public bool timing = false;
     public bool near;
     public bool nearegen;
@@ -236,23 +236,23 @@ public class AvatarCom : MonoBehaviour
         //for running counting
         if (timing)
         {
-            float time2 = thirtyseconds - Time.time;
-            if (time2 <= 0)
+            float timeleft = timeUp - Time.time;
+            if (timeleft <= 0)
             {
                 timing = false;
-                time2 = 0;
+                timeleft = 0;
                 runicTimer.text = "0:00";
                 StartCoroutine("Blinkdeath");
             }
             runicTimer.fontSize = 25;
             runicTimer.color = Color.black;
-            string minutes = ((int)time2 / 60).ToString();  //seconds minutes
-            string seconds = (time2 % 60).ToString("f1");
+            string minutes = ((int)timeleft / 60).ToString();  //seconds minutes
+            string seconds = (timeleft % 60).ToString("f1");
             runicTimer.text = "\n" + seconds;
         }
         else if (nearegen &&
-            (this.GetComponent<AvatarSetup>().returnchra() == 1 ||
-            this.GetComponent<AvatarSetup>().returnchra() == 5))
+            (this.GetComponent<AvatarSetup>().returnchar() == 1 ||
+            this.GetComponent<AvatarSetup>().returnchar() == 5))
         {
             runicTimer.fontSize = 25;
             runicTimer.color = Color.black;
@@ -279,7 +279,7 @@ public class AvatarCom : MonoBehaviour
     }
     public void TimeMe()
     {
-        thirtyseconds = Time.time + 5f; //match total time in seconds
+        timeUp = Time.time + 5f; //match total time in seconds
         timing = true; //to count down
         Debug.Log(timing);
     }
@@ -313,13 +313,13 @@ public class AvatarCom : MonoBehaviour
         }
         near = close;
     }
-    public void closetoregen(bool closee)
+    public void closetoregen(bool close)
     {
-        if (!closee)
+        if (!close)
         {
             runicTimer.text = " ";
         }
-        nearegen = closee;
+        nearegen = close;
     }
     public void takeDamage(int damage)
     {
@@ -473,24 +473,24 @@ public class AvatarCom : MonoBehaviour
         if (!ded)//to make sure dead people can't shoot
         {
 
-            GameObject dir = Instantiate(prefab) as GameObject;
+            GameObject bullet = Instantiate(prefab) as GameObject;
             if (Playerinfo.PI.role == 0)
             {
-                if (doublebarrel) dir.transform.position = transform.position + bulletorg.TransformDirection(new Vector3(0.08f, 0.1f, 0.43f));
-                else dir.transform.position = transform.position + bulletorg.TransformDirection(new Vector3(-0.08f, 0.1f, 0.43f));
+                if (doublebarrel) bullet.transform.position = transform.position + bulletorg.TransformDirection(new Vector3(0.08f, 0.1f, 0.43f));
+                else bullet.transform.position = transform.position + bulletorg.TransformDirection(new Vector3(-0.08f, 0.1f, 0.43f));
                 doublebarrel = !doublebarrel;
             }
-            else dir.transform.position = transform.position + bulletorg.TransformDirection(new Vector3(0, 0.1f, 0.43f));//Place of spawn for bullet
-            Rigidbody rb = dir.GetComponent<Rigidbody>();
+            else bullet.transform.position = transform.position + bulletorg.TransformDirection(new Vector3(0, 0.1f, 0.43f));//Place of spawn for bullet
+            Rigidbody rb = bullet.GetComponent<Rigidbody>();
 
             rb.velocity = (bulletorg.transform.forward + new Vector3(UnityEngine.Random.Range(-spread, spread), UnityEngine.Random.Range(-(spread * 2f), (spread * 2f)), UnityEngine.Random.Range(-spread, spread))) * bulletspeed;//Bullet time.
-            dir.GetComponent<bulletinfo>().AD = 10;
+            bullet.GetComponent<bulletinfo>().AD = 10;
             if (doubledamage)
             {
-                dir.GetComponent<bulletinfo>().AD *= 2;
+                bullet.GetComponent<bulletinfo>().AD *= 2;
             }
             Shot++;
-            Destroy(dir, 3f);
+            Destroy(bullet, 3f);
         }
     }
     [PunRPC]
@@ -499,37 +499,37 @@ public class AvatarCom : MonoBehaviour
         if (!ded)//to make sure dead people can't shoot
         {
 
-            GameObject dir = Instantiate(prefab1) as GameObject;
-            dir.transform.position = transform.position + bulletorg.TransformDirection(Vector3.forward);//Place of spawn for bullet
-            Rigidbody rb = dir.GetComponent<Rigidbody>();
+            GameObject bullet = Instantiate(prefab1) as GameObject;
+            bullet.transform.position = transform.position + bulletorg.TransformDirection(Vector3.forward);//Place of spawn for bullet
+            Rigidbody rb = bullet.GetComponent<Rigidbody>();
 
             rb.velocity = (bulletorg.transform.forward + new Vector3(UnityEngine.Random.Range(-spread, spread), UnityEngine.Random.Range(-spread, spread), UnityEngine.Random.Range(-spread, spread))) * bulletspeed;//Bullet time.
 
-            dir.GetComponent<bulletinfo>().AD = 100;
+            bullet.GetComponent<bulletinfo>().AD = 100;
             if (doubledamage)
             {
-                dir.GetComponent<bulletinfo>().AD *= 2;
+                bullet.GetComponent<bulletinfo>().AD *= 2;
             }
             if (GetComponent<ArtilleryMode>().inZone)
             {
-                dir.GetComponent<bulletinfo>().AD += dir.GetComponent<bulletinfo>().AD + dir.GetComponent<bulletinfo>().AD / 2;
+                bullet.GetComponent<bulletinfo>().AD += bullet.GetComponent<bulletinfo>().AD + bullet.GetComponent<bulletinfo>().AD / 2;
             }
             Shot++;
-            Destroy(dir, 5f);
+            Destroy(bullet, 5f);
         }
     }
 
     [PunRPC]
     void ShootaMissile()
     {
-        GameObject dir = Instantiate(Missile) as GameObject;
-        dir.transform.position = this.transform.position;//Place of spawn for bullet
-        dir.transform.rotation = bulletorg.transform.rotation; //Changing direction.
-        Rigidbody rb = dir.GetComponent<Rigidbody>();
+        GameObject missile = Instantiate(Missile) as GameObject;
+        missile.transform.position = this.transform.position;//Place of spawn for bullet
+        missile.transform.rotation = bulletorg.transform.rotation; //Changing direction.
+        Rigidbody rb = missile.GetComponent<Rigidbody>();
 
         rb.velocity = (bulletorg.transform.forward + new Vector3(UnityEngine.Random.Range(-spread, spread), UnityEngine.Random.Range(-spread, spread), UnityEngine.Random.Range(-spread, spread))) * bulletspeed / 1.3f;//Bullet time.
         Shot++;
-        Destroy(dir, 3f);
+        Destroy(missile, 3f);
     }
 
     [PunRPC]

@@ -81,7 +81,7 @@ public class AvatarSetup : MonoBehaviour
         CS.stopcamerafollow();
     }
 
-    public int returnchra()
+    public int returnchar()
     {
         return Charval;
     }

@@ -51,14 +51,14 @@ public class Grandtimer : MonoBehaviour
     }
 
     [PunRPC]
-    void updateClock(double Tise)
+    void updateClock(double timeleft)
     {   
-        if(Tise < 5)
+        if(timeleft < 5)
             cc.color = Color.red;
         else
             cc.color = Color.white;
         
-        cc.text = "" + Tise.ToString("f0");
+        cc.text = "" + timeleft.ToString("f0");
     }
 
     void RefreshTimes() {

@@ -22,14 +22,14 @@ public class cooldownreductionarea : MonoBehaviour
                 case 2:
                     AS.runicTimer.text = "";
 
-                    Collider[] position = Physics.OverlapSphere(transform.position, 3f);
-                    foreach(Collider other3 in position)
+                    Collider[] nearby = Physics.OverlapSphere(transform.position, 3f);
+                    foreach(Collider near in nearby)
                     {
-                        if (other3.GetComponent<AvatarCom>() != null)
+                        if (near.GetComponent<AvatarCom>() != null)
                         {
-                            if (other3.GetComponent<AvatarCom>().myrole() != 4)
+                            if (near.GetComponent<AvatarCom>().myrole() != 4)
                             {
-                                other3.GetComponent<AvatarCom>().stockAmmo(3);
+                                near.GetComponent<AvatarCom>().stockAmmo(3);
                             }
                         } 
                     }

@@ -103,9 +103,9 @@ public class powerunemain : MonoBehaviour
     [PunRPC]
     public void Lightitup()
     {
-        foreach(GameObject me in powerunes)
+        foreach(GameObject rune in powerunes)
         {
-            me.GetComponent<powerune>().StartCoroutine("blingbling");
+            rune.GetComponent<powerune>().StartCoroutine("blingbling");
         }
         StartCoroutine("DoubleADTimer");
     }
@@ -117,9 +117,9 @@ public class powerunemain : MonoBehaviour
     }
 
     [PunRPC]
-    public void setnumhit(int a)
+    public void setnumhit(int hits)
     {
-        numhit = a;
+        numhit = hits;
     }
 
     IEnumerator DoubleADTimer()
@@ -133,9 +133,9 @@ public class powerunemain : MonoBehaviour
         StopCoroutine("DoubleADTimer");
 
 
-        foreach (GameObject abc in powerunes)
+        foreach (GameObject rune in powerunes)
         {
-            abc.GetComponent<powerune>().Pickone(0);
+            rune.GetComponent<powerune>().Pickone(0);
         }
         callPickone();
     }

@@ -65,9 +65,9 @@ public class PhotonPlayer : MonoBehaviour
             PV.RPC("RPC_Sendteam", RpcTarget.OthersBuffered, myTeam);
         }
         [PunRPC]
-        void RPC_Sendteam(int steam)
+        void RPC_Sendteam(int team)
         {
-            myTeam = steam;
+            myTeam = team;
         }
     
 }

@@ -43,7 +43,7 @@ public class regen : MonoBehaviour
 
 
         other.GetComponent<AvatarCom>().closetoregen(true); 
-        if ((other.GetComponent<AvatarSetup>().returnchra() == 1 || other.GetComponent<AvatarSetup>().returnchra() == 5) && Input.GetKeyDown(KeyCode.O) && filled == false && ES.Gold > 50)
+        if ((other.GetComponent<AvatarSetup>().returnchar() == 1 || other.GetComponent<AvatarSetup>().returnchar() == 5) && Input.GetKeyDown(KeyCode.O) && filled == false && ES.Gold > 50)
         {
             StartCoroutine(StockWait(other));
             filled = true;

@@ -22,9 +22,9 @@ public class ArmColourScript : MonoBehaviour
     }
     #region Networkingcolour
     [PunRPC]
-    public void NetworkColour(Color coour)
+    public void NetworkColour(Color colour)
     {
-        MR.material.color = coour;
+        MR.material.color = colour;
     }
     #endregion
 }

@@ -120,9 +120,9 @@ public class camerafollow : MonoBehaviour
     public void stopcamerafollow()
     {
         ded = true;
-        StartCoroutine(deathercimt());
+        StartCoroutine(DeathTimer());
     }
-    IEnumerator deathercimt()
+    IEnumerator DeathTimer()
     {
         yield return new WaitForSeconds(5);
         ded = false;

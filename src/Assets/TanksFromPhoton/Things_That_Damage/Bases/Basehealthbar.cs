@@ -6,12 +6,12 @@ public class Basehealthbar : MonoBehaviour
 {
     public Base Besa;
     int timescalled;
-    TextMesh bruh;
+    TextMesh healthText;
     // Start is called before the first frame update
     void Start()
     {   
         timescalled = 0;
-        bruh = GetComponent<TextMesh>();
+        healthText = GetComponent<TextMesh>();
     }
 
     // Update is called once per frame
@@ -19,15 +19,15 @@ public class Basehealthbar : MonoBehaviour
     {   
         if(!this.GetComponentInParent<Base>().Istation()&&this.GetComponentInParent<Base>().Isinvuln())
         {
-            bruh.text = "Invulnerable";
+            healthText.text = "Invulnerable";
         }
         else if(!(Besa.basehealth>0))
         {   
 
-            bruh.text = "*_*";
+            healthText.text = "*_*";
         }
         else{
-            bruh.text = Besa.basehealth.ToString();
+            healthText.text = Besa.basehealth.ToString();
         }
     }
 
