@@ -97,7 +97,7 @@ namespace UnityEngine
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Abs(float f) => Math.Abs(f);
-        public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
+        public const float PI = (float)Math.PI;
         public static float PingPong(float t, float length) { var m = t % (2 * length); return m <= length ? m : 2 * length - m; }
     }
 

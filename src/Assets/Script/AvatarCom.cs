@@ -103,7 +103,7 @@ public class AvatarCom : MonoBehaviour
         healthbar.maxValue = GetComponent<AvatarSetup>().HP;
         Cursor.lockState = CursorLockMode.Locked;
         MS = this.transform.GetChild(this.transform.childCount - 1).GetComponent<MeshRenderer>();
-        Disconnect.onClick.AddListener(new UnityEngine.Events.UnityAction(LeaveGame));
+        Disconnect.onClick.AddListener(LeaveGame);
         if (PhotonNetwork.IsMasterClient) StartCoroutine("Startext");
 
         spread = 0.005f;  //hotfix for random
@@ -166,13 +166,13 @@ public class AvatarCom : MonoBehaviour
                     {
                         PV.RPC("ShootLarge", RpcTarget.All);
                         SetupAmmo--;
-                        cooldownLimit += (float)bulletheat * 10; //This little bit here adds to the cooldown.
+                        cooldownLimit += bulletheat * 10; //This little bit here adds to the cooldown.
                     }
                     else
                     {
                         PV.RPC("Shoot", RpcTarget.All);
                         SetupAmmo--;
-                        cooldownLimit += (float)bulletheat; //This little bit here adds to the cooldown.
+                        cooldownLimit += bulletheat; //This little bit here adds to the cooldown.
                     }
                 }
                 else if (Playerinfo.PI.role == 6 && Time.time >= attackrate)
@@ -194,7 +194,7 @@ public class AvatarCom : MonoBehaviour
             }
             if (cooldownLimit > 2 * avatarsetup.CooldownLimit) //them guns go bung
             {
-                currentHealth -= (float)((cooldownLimit - 2* avatarsetup.CooldownLimit) / 250) * avatarsetup.HP; //this one is going to hurt bad.
+                currentHealth -= ((cooldownLimit - 2* avatarsetup.CooldownLimit) / 250) * avatarsetup.HP; //this one is going to hurt bad.
                 cooldownLimit = 2 * avatarsetup.CooldownLimit;
             }
             else if (cooldownLimit > avatarsetup.CooldownLimit && !IsInvoking("OverheatTakeDamage"))
@@ -215,7 +215,7 @@ public class AvatarCom : MonoBehaviour
             currentHealth = 1000;
             doubledamage = true;
             cooldownPerSecond = 1000f;
-            cooldownLimit = (float)-1e14;
+            cooldownLimit = -1e14f;
             CancelInvoke("AddCooldown");
         }
         if (Input.GetKey(KeyCode.LeftBracket) && Input.GetKeyDown(KeyCode.RightBracket)) //reload the game if stuck
@@ -246,7 +246,6 @@ public class AvatarCom : MonoBehaviour
             }
             runicTimer.fontSize = 25;
             runicTimer.color = Color.black;
-            string minutes = ((int)timeleft / 60).ToString();  //seconds minutes
             string seconds = (timeleft % 60).ToString("f1");
             runicTimer.text = "\n" + seconds;
         }
@@ -348,7 +347,7 @@ public class AvatarCom : MonoBehaviour
     {
         if (cooldownLimit > 240)
         {
-            currentHealth -= Mathf.Clamp((float)((cooldownLimit - avatarsetup.CooldownLimit) / 250) * avatarsetup.HP, 0, 400);
+            currentHealth -= Mathf.Clamp(((cooldownLimit - avatarsetup.CooldownLimit) / 250) * avatarsetup.HP, 0, 400);
         }
         else
         {
@@ -473,7 +472,7 @@ public class AvatarCom : MonoBehaviour
         if (!ded)//to make sure dead people can't shoot
         {
 
-            GameObject bullet = Instantiate(prefab) as GameObject;
+            GameObject bullet = Instantiate(prefab);
             if (Playerinfo.PI.role == 0)
             {
                 if (doublebarrel) bullet.transform.position = transform.position + bulletorg.TransformDirection(new Vector3(0.08f, 0.1f, 0.43f));
@@ -499,7 +498,7 @@ public class AvatarCom : MonoBehaviour
         if (!ded)//to make sure dead people can't shoot
         {
 
-            GameObject bullet = Instantiate(prefab1) as GameObject;
+            GameObject bullet = Instantiate(prefab1);
             bullet.transform.position = transform.position + bulletorg.TransformDirection(Vector3.forward);//Place of spawn for bullet
             Rigidbody rb = bullet.GetComponent<Rigidbody>();
 
@@ -522,7 +521,7 @@ public class AvatarCom : MonoBehaviour
     [PunRPC]
     void ShootaMissile()
     {
-        GameObject missile = Instantiate(Missile) as GameObject;
+        GameObject missile = Instantiate(Missile);
         missile.transform.position = this.transform.position;//Place of spawn for bullet
         missile.transform.rotation = bulletorg.transform.rotation; //Changing direction.
         Rigidbody rb = missile.GetComponent<Rigidbody>();

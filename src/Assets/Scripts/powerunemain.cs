@@ -86,7 +86,7 @@ public class powerunemain : MonoBehaviour
 
     public void UpdateScore()
     {
-        if (PhotonNetwork.IsMasterClient) PV.RPC("Updas", RpcTarget.All); ;
+        if (PhotonNetwork.IsMasterClient) PV.RPC("Updas", RpcTarget.All);
     }
 
     [PunRPC]
@@ -186,14 +186,9 @@ public class powerunemain : MonoBehaviour
         {
             powerunes[selectedrune].GetComponent<powerune>().Pickone(0);
         }
-        System.Text.StringBuilder sb = new System.Text.StringBuilder();
-        foreach (GameObject rune in powerunes)
-        {
-            sb.Append(rune.GetComponent<powerune>().Returnhit());
-        }
         do
         {
-            selectedrune = Mathf.RoundToInt(Random.Range(0, 5));
+            selectedrune = Random.Range(0, 5);
         }
         while (powerunes[selectedrune].GetComponent<powerune>().Returnhit() != false);
         powerunes[selectedrune].GetComponent<powerune>().Pickone(1);

@@ -110,7 +110,7 @@ public class topoftheisland : MonoBehaviour
             {
                 for(int index = 0; index < 2; index += 2)
                 {
-                    int tempInt = 2 * Mathf.RoundToInt(Random.Range(0, 2));
+                    int tempInt = 2 * Random.Range(0, 2);
 
                     GameObject temp = Minerals[tempInt];
                     Minerals[tempInt] = Minerals[index];

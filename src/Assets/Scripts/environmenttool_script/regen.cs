@@ -54,8 +54,7 @@ public class regen : MonoBehaviour
     {
         while(other.GetComponent<AvatarCom>().currentHealth < other.GetComponent<AvatarSetup>().HP)
         {
-            double heal = other.GetComponent<AvatarSetup>().HP * .05f;
-            other.GetComponent<AvatarCom>().currentHealth += (float)heal;
+            other.GetComponent<AvatarCom>().currentHealth += other.GetComponent<AvatarSetup>().HP * .05f;
             yield return new WaitForSeconds(.5f);
         }
     }

@@ -25,8 +25,8 @@ public class spinbit : MonoBehaviour
             break;
             case 3:
             move = (0.785f*a) * Mathf.Sin(1.884f*t) + 1.305f;
-            if(FrontorBack) transform.Rotate(Vector3.right, move*Time.deltaTime*10*3.1415927f*2);
-            else transform.Rotate(-Vector3.right, move*Time.deltaTime*10*3.1415927f*2);
+            if(FrontorBack) transform.Rotate(Vector3.right, move*Time.deltaTime*10*Mathf.PI*2);
+            else transform.Rotate(-Vector3.right, move*Time.deltaTime*10*Mathf.PI*2);
             break;
         }
     }

@@ -13,7 +13,7 @@ public class Economy : MonoBehaviour
        Gold = 200;
        PV = GetComponent<PhotonView>();
        StartCoroutine("GPS");
-       EconText.text = 200+"";
+       EconText.text = Gold+"";
     }
 
     void Update()

@@ -4,7 +4,7 @@ public class Powerune_Rotation : MonoBehaviour
 {
     public GameObject torot;
     public float speed;
-    [UnityEngine.RangeAttribute(0, 2)] public int rotax;    
+    [Range(0, 2)] public int rotax;    
     void Start()
     {
         
