@@ -22,8 +22,8 @@ public class PhotonRoom : Photon.Pun.MonoBehaviourPunCallbacks, IInRoomCallbacks
     bool readytoStart;
 
     public float startingTime;
-    float minPlayers;
-    float maxPlayers;
+    float lessThanMaxPlayers;
+    float atMaxPlayers;
     float timetoStart;
 
     void Awake() 
@@ -61,8 +61,8 @@ public class PhotonRoom : Photon.Pun.MonoBehaviourPunCallbacks, IInRoomCallbacks
         PV = GetComponent<PhotonView>();
         readytoCount = false;
         readytoStart = false;
-        minPlayers = timetoStart;
-        maxPlayers = 10;
+        lessThanMaxPlayers = timetoStart;
+        atMaxPlayers = 10;
         timetoStart = startingTime;
     }
 
@@ -77,13 +77,13 @@ public class PhotonRoom : Photon.Pun.MonoBehaviourPunCallbacks, IInRoomCallbacks
             {
                 if(readytoStart)
                 {
-                    maxPlayers -= Time.deltaTime;
-                    minPlayers = maxPlayers;
-                    timetoStart = minPlayers;
+                    atMaxPlayers -= Time.deltaTime;
+                    lessThanMaxPlayers = atMaxPlayers;
+                    timetoStart = lessThanMaxPlayers;
                 }else if(readytoCount)
                 {
-                    minPlayers -= Time.deltaTime;
-                    timetoStart = minPlayers;
+                    lessThanMaxPlayers -= Time.deltaTime;
+                    timetoStart = lessThanMaxPlayers;
                 } 
                 Debug.Log("Time to start" + timetoStart);    
                 if(timetoStart <= 0 ){
@@ -158,9 +158,9 @@ public class PhotonRoom : Photon.Pun.MonoBehaviourPunCallbacks, IInRoomCallbacks
     }
 
     void restartTimer(){
-        minPlayers = startingTime;
+        lessThanMaxPlayers = startingTime;
         timetoStart = startingTime;
-        maxPlayers = 6;
+        atMaxPlayers = 6;
         readytoCount = false;
         readytoStart = false;
     }
