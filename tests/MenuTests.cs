@@ -38,7 +38,8 @@ public class MenuTests : Play
         Do("click Start");
         Assert.Matches("^Room[0-9]+$", PhotonNetwork.CurrentRoom.Name);
         Assert.Null(Host.Find("Start"));
-        Do("click Cancel");
+        Do("click Cancel", "wait 1");
+        Assert.Equal("Menu", SceneName);
         Assert.False(PhotonNetwork.InRoom);
         Assert.Empty(PhotonServer.Rooms);
         Assert.NotNull(Host.Find("Start"));
@@ -60,12 +61,33 @@ public class MenuTests : Play
         Host.Start("Menu");
         MultiplayerSettings.multiplayerSetting.delayStart = true;
         var waiting = new Room("Room3", new RoomOptions { MaxPlayers = 4 });
-        waiting.Players.Add(new Player(1, "1"));
+        var other = new Player(1, "1");
+        waiting.Players.Add(other);
         PhotonServer.Rooms.Add(waiting);
-        Do("click Start", "wait 1");
+        Do("click Start", "wait 4");
+        Assert.Equal("Menu", SceneName);
+        // the other player leaves: alone, the count starts over when somebody comes
+        waiting.Players.Remove(other);
+        PhotonRoom.room.OnPlayerLeftRoom(other);
+        Do("wait 2");
+        waiting.Players.Add(other);
+        PhotonRoom.room.OnPlayerEnteredRoom(other);
+        Do("wait 4");
+        Assert.Equal("Menu", SceneName);
+        Do("wait 2");
         Assert.Equal("Arena", SceneName);
         Do("wait 2");
         Assert.True(Time.timeSinceLevelLoad > 2);
+
+        // the master whose join fills the room closes it
+        Host.Start("Menu");
+        MultiplayerSettings.multiplayerSetting.delayStart = true;
+        MultiplayerSettings.multiplayerSetting.maxPlayers = 2;
+        var last = new Room("Room4", new RoomOptions { MaxPlayers = 2 });
+        last.Players.Add(new Player(1, "1"));
+        PhotonServer.Rooms.Add(last);
+        Do("click Start");
+        Assert.False(last.IsOpen);
     }
 
     [Fact]

@@ -78,7 +78,7 @@ public static class Scenes
         Add<PhotonView>(room);
         var transition = Obj("SceneTransition", 0, 0, 0, room.transform);
         Add<SceneTransition>(transition, ("transition", Add<Animator>(transition)));
-        var photonRoom = Add<PhotonRoom>(room, ("ST", transition));
+        var photonRoom = Add<PhotonRoom>(room, ("ST", transition), ("startingTime", 5f));
         Button("Quit", null, photonRoom.OnQuit);
         var chat = Obj("ChatGui");
         Add<ChatGui>(chat, ("CurrentChannelText", Label("ChatText", chat.transform)));

@@ -36,14 +36,14 @@ public class MenuController : MonoBehaviour
 
         //Chasis: inf==0, he==1, hero==2, local for Inf are 0-2, local for hero are 0-1
         //barrel: inf==3, he==4, hero==5, local for Inf and Hero are 1-4
-            if(Playerinfo.PI.role == 1)
+            if(rol == 1)
             { //INF
                 Infan1.SetActive(true);
                 Infan2.SetActive(true);
                 //role 1
             } // local
             
-            if(Playerinfo.PI.role == 3)
+            if(rol == 3)
             { //Hero
                 Hero1.SetActive(true);
                 Hero2.SetActive(true);

@@ -61,7 +61,7 @@ public class PhotonRoom : Photon.Pun.MonoBehaviourPunCallbacks, IInRoomCallbacks
         PV = GetComponent<PhotonView>();
         readytoCount = false;
         readytoStart = false;
-        lessThanMaxPlayers = timetoStart;
+        lessThanMaxPlayers = startingTime;
         atMaxPlayers = 10;
         timetoStart = startingTime;
     }
@@ -109,7 +109,7 @@ public class PhotonRoom : Photon.Pun.MonoBehaviourPunCallbacks, IInRoomCallbacks
                 readytoCount = true;
             } if(waitingPlayers == MultiplayerSettings.multiplayerSetting.maxPlayers ){
                 readytoStart = true;
-                if(PhotonNetwork.IsMasterClient){
+                if(!PhotonNetwork.IsMasterClient){
                     return;
                 }
                 PhotonNetwork.CurrentRoom.IsOpen = false;
@@ -192,12 +192,13 @@ public class PhotonRoom : Photon.Pun.MonoBehaviourPunCallbacks, IInRoomCallbacks
     public override void OnPlayerLeftRoom(Photon.Realtime.Player otherPlayer){
         base.OnPlayerLeftRoom(otherPlayer);
         Debug.Log(otherPlayer.NickName+"ragequit.");
-        playingPlayers--;
+        if(Game) playingPlayers--;
+        else waitingPlayers--;
     }
 
     IEnumerator WaitForHoweverLongForTheTransition()
     {
         yield return new WaitForSeconds(0.5f);
-        PhotonNetwork.LoadLevel(MultiplayerSettings.multiplayerSetting.multiScene); 
+        if(PhotonNetwork.InRoom) PhotonNetwork.LoadLevel(MultiplayerSettings.multiplayerSetting.multiScene); 
     }
 }

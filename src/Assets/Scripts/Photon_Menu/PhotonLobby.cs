@@ -46,7 +46,7 @@ public class PhotonLobby : MonoBehaviourPunCallbacks
     public override void OnJoinRandomFailed(short returnCode, string message)
     {
         Debug.Log("Failed to join");
-        CreateRoom();
+        if(optionalcancelbutton.activeSelf) CreateRoom();
     }
 
     void CreateRoom()
@@ -64,7 +64,7 @@ public class PhotonLobby : MonoBehaviourPunCallbacks
     public override void OnCreateRoomFailed(short returnCode, string message)
     {
         Debug.Log("Can't create room");
-        CreateRoom();
+        if(optionalcancelbutton.activeSelf) CreateRoom();
     }
 
     // Update is called once per frame
