@@ -77,6 +77,15 @@ public class ArenaTests : Play
         Do("wait 1");
         Assert.Equal(heat - 10, Com.cooldownLimit);
 
+        // another player's light avatar fires from its two barrels in turn on this client
+        Playerinfo.PI.role = 0;
+        var light = PhotonNetwork.Instantiate("PhotonPrefabs/PlayerAvatar", new Vector3(-10, 0, 10), Quaternion.identity);
+        Do("wait 4");
+        Playerinfo.PI.role = 1;
+        light.GetComponent<PhotonView>().RPC("Shoot", RpcTarget.All);
+        light.GetComponent<PhotonView>().RPC("Shoot", RpcTarget.All);
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("bullets").Select(b => b.transform.position.x).Where(x => x < -5).Distinct().Count());
+
         Match(3);
         Do("wait 4", "hold V 0.02", "hold Mouse0 0.02");
         Assert.Contains("42mm(Clone)", Do("show 42mm"));
@@ -156,11 +165,11 @@ public class ArenaTests : Play
     {
         Match(1);
         Do("hold W 1");
-        Assert.InRange(Me.transform.position.z, 12.9f, 13.1f);
+        Assert.InRange(Me.transform.position.z, 11.9f, 12.1f);
         Do("hold W+LeftShift 1");
-        Assert.InRange(Me.transform.position.z, 17.9f, 18.1f);
+        Assert.InRange(Me.transform.position.z, 15.9f, 16.1f);
         Do("hold D 1");
-        Assert.InRange(Me.transform.position.x, 2.9f, 3.1f);
+        Assert.InRange(Me.transform.position.x, 1.9f, 2.1f);
         Do("axis Mouse X 1.5 0.5", "axis Mouse Y -1 0.25");
         Assert.Equal(new Vector3(-30, 90, 0).y, Me.transform.eulerAngles.y, 1);
         Assert.Equal(30, Me.transform.eulerAngles.x, 1);

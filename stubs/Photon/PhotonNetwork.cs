@@ -143,4 +143,6 @@ namespace Photon.Pun
     }
 
     public struct PhotonMessageInfo { }
+
+    public interface IPunObservable { void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info); }
 }

@@ -10,10 +10,10 @@ public class Endgamescript : MonoBehaviour
     IEnumerator Start()
     {   
         AllPlayers = GameObject.FindGameObjectsWithTag("Avatar");
-        if(AllPlayers[0]!=null){
+        if(AllPlayers.Length>0){
             for(int i =0;i<AllPlayers.Length;i++)
             {   
-                AllPlayers[i].GetComponent<AvatarCom>().Gametext.text = "Game over, Disconnecting in a moment.";
+                if(AllPlayers[i].GetComponent<PhotonView>().IsMine) AllPlayers[i].GetComponent<AvatarCom>().Gametext.text = "Game over, Disconnecting in a moment.";
             }
           
             yield return StartCoroutine(Waitfor3Seconds());       

@@ -131,7 +131,7 @@ public class AvatarCom : MonoBehaviour
         Shoot();
         Shot--;
         if (doublebarrel) attackrate /= 2; //brings it to normal
-        if (Playerinfo.PI.role != 3) bulletspeed = 20f;
+        if (avatarsetup.returnchar() != 3) bulletspeed = 20f;
     }
 
     // Update is called once per frame
@@ -398,10 +398,10 @@ public class AvatarCom : MonoBehaviour
     {
         for (int i = 5; i > 0; i--)
         {
-            Displayl(i);
+            PV.RPC("Displayl", RpcTarget.All, i);
             yield return new WaitForSeconds(1f);
         }
-        Displayl(0);
+        PV.RPC("Displayl", RpcTarget.All, 0);
         StopCoroutine("Startext");
     }
 
@@ -410,7 +410,7 @@ public class AvatarCom : MonoBehaviour
         for (int i = 9; i > 0; i--)
         {
             yield return new WaitForSeconds(1f);
-            Gametext.text = "Time up, Blue won. Diconnecting in " + i;
+            if (PV.IsMine) Gametext.text = "Time up, Blue won. Diconnecting in " + i;
         }
         StopCoroutine("EndGame");
         gamesetup.GS.DC();
@@ -473,7 +473,7 @@ public class AvatarCom : MonoBehaviour
         {
 
             GameObject bullet = Instantiate(prefab);
-            if (Playerinfo.PI.role == 0)
+            if (avatarsetup.returnchar() == 0)
             {
                 if (doublebarrel) bullet.transform.position = transform.position + bulletorg.TransformDirection(new Vector3(0.08f, 0.1f, 0.43f));
                 else bullet.transform.position = transform.position + bulletorg.TransformDirection(new Vector3(-0.08f, 0.1f, 0.43f));
@@ -539,7 +539,7 @@ public class AvatarCom : MonoBehaviour
         {
             Gametext.text = dip.ToString();
         }
-        else
+        else if (PV.IsMine)
         {
             Gametext.text = "";
         }

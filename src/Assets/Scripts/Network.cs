@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Photon.Pun;
 using Photon.Realtime;
 using ExitGames.Client.Photon;
-public class Network : MonoBehaviour , IOnEventCallback
+public class Network : MonoBehaviour , IOnEventCallback, IPunObservable
 {
 
     public enum EventCodes : byte
@@ -27,6 +27,10 @@ public class Network : MonoBehaviour , IOnEventCallback
     private Quaternion bulletorg= Quaternion.identity;
     void Update()
     {   
+        if (GetComponent<PhotonView>().IsMine) return;
+        transform.position = realPosition;
+        transform.rotation = realRotation;
+        transform.GetChild(2).rotation = bulletorg;
     }
 
     private void OnEnable()
