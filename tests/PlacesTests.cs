@@ -94,7 +94,8 @@ public class PlacesTests : Play
         Match(1);
         var wheel = Get<powerunemain>("RuneWheel");
         Assert.Equal(2, Get<spinbit>("RuneWheel").spinmode);
-        Do("wait 5");
+        var signs = Enumerable.Range(0, 20).Select(_ => { Do("wait 0.25"); return Get<spinbit>("RuneWheel").a; }).ToArray();
+        Assert.Equal(2, signs.Distinct().Count());
         var green = wheel.powerunes.Single(r => r.GetComponent<MeshRenderer>().material.color == Color.green);
         Assert.Equal(Color.red, green.GetComponent<powerune>().myArm.GetComponent<MeshRenderer>().material.color);
         var at = green.transform.position;
@@ -109,8 +110,11 @@ public class PlacesTests : Play
         Assert.Equal(1, wheel.getnumhit());
         Assert.Single(wheel.powerunes, r => r.GetComponent<MeshRenderer>().material.color == Color.green && r != green);
 
-        Do("hold N 0.02");
+        // another player leaves during the double damage
+        var other = PhotonNetwork.Instantiate("PhotonPrefabs/PlayerAvatar", new Vector3(-10, 0, 10), Quaternion.identity);
+        Do("wait 0.1", "hold N 0.02");
         Assert.True(Com.doubledamage);
+        PhotonNetwork.Destroy(other);
         Do("wait 4.8");
         Assert.True(Com.doubledamage);
         Do("wait 0.3");
@@ -135,7 +139,7 @@ public class PlacesTests : Play
         for (int left = 4; left >= 0; left--)
         {
             count += island.Droped.Last().GetComponent<Big_mineral>().Big() ? 4 : 1;
-            Do("wait 1", "hold U 0.02");
+            Do("wait 1", "hold U 0.02", "hold U 0.02");
             Assert.Equal((count, left), (Me.GetComponent<Engineer>().Count(), island.Droped.Count));
         }
         Assert.Equal(4 + 4 + 1 + 1 + 1, count);
@@ -152,6 +156,13 @@ public class PlacesTests : Play
         Do("wait 38");
         Assert.Equal($"Gold: \"{economy.Gold}\"", Show("Gold"));
         Assert.Equal(1025 + 100, economy.Gold);
+
+        // an infantry at the island picks up nothing
+        Match(1);
+        Do("wait 27");
+        Place("PlayerAvatar(Clone)", new Vector3(14, 0, 8));
+        Do("wait 0.1", "hold U 0.02");
+        Assert.Equal((0, 5), (Me.GetComponent<Engineer>().Count(), Get<topoftheisland>("Island").Droped.Count));
     }
 
     [Fact]
@@ -229,6 +240,10 @@ public class PlacesTests : Play
         Place(other.name, new Vector3(0, 0, 11.5f));
         Do("wait 0.05");
         Assert.Equal("Pres U to give bullets", Text("GameText"));
+        var shot = (GameObject)Object.Instantiate(Resources.Load("42mm"), Host.Find("EngineeringSphere").transform.position, Quaternion.identity);
+        shot.GetComponent<Rigidbody>().velocity = Vector3.up * 20;
+        Do("wait 0.2");
+        Assert.Equal("Pres U to give bullets", Text("GameText"));
         Do("hold U 0.02");
         Assert.NotNull(Host.Find("Cube(Clone)"));
         Do("wait 0.4");
@@ -251,10 +266,10 @@ public class PlacesTests : Play
     public void Job17_Experience()
     {
         Match(1);
-        Do("wait 95");
+        Do("wait 191");
         Assert.Equal(200, Setup.HP);
         Do("wait 2");
-        Assert.Equal(250, Setup.HP);
+        Assert.Equal((250, 20), (Setup.HP, Com.cooldownPerSecond));
         Do("wait 24");
         Assert.Equal(250, Setup.HP);
     }

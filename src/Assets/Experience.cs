@@ -8,7 +8,7 @@ public class Experience : MonoBehaviour
     private AvatarCom AC;
     private AvatarSetup AS;
     private int[] levels = new int[2] { 30, 60 };
-    bool infan;
+    bool infan = true;
     private int[] types;
 
     // Start is called before the first frame update
@@ -65,7 +65,7 @@ public class Experience : MonoBehaviour
             if (types[1] == 0)
             {
                 AC.cooldownLimit += 125f;
-                AC.cooldownLimit += 10f;
+                AC.cooldownPerSecond += 10f;
             }
             else if (types[1] == 1)
             {
@@ -75,7 +75,7 @@ public class Experience : MonoBehaviour
             else
             {
                 AC.cooldownLimit += 50f;
-                AC.cooldownLimit += 10f;
+                AC.cooldownPerSecond += 10f;
                 AC.bulletspeed = 50f;
             }
 

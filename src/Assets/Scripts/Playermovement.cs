@@ -64,7 +64,6 @@ public class Playermovement : MonoBehaviour
                 
                 moveDirection.y = -1;    
             }
-            CC.Move(moveDirection * Time.deltaTime);
 
             if(Input.GetKey(KeyCode.LeftShift))
             {

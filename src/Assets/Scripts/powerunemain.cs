@@ -127,6 +127,7 @@ public class powerunemain : MonoBehaviour
         yield return new WaitForSeconds(5f);
         for (int i = 0; i < doubleTeam.Length; i++)
         {
+            if (doubleTeam[i] == null || doubleTeam[i].GetComponent<AvatarCom>() == null) continue;
             doubleTeam[i].GetComponent<AvatarCom>().doubledamage = false;
         }
         Debug.Log("Ad revereted");

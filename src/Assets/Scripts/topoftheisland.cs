@@ -14,6 +14,7 @@ public class topoftheisland : MonoBehaviour
 
     PhotonView PV;
     bool closeto = false;
+    Engineer engineer;
 
     // Start is called before the first frame update
     void Start()
@@ -26,8 +27,16 @@ public class topoftheisland : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (closeto == true && Input.GetKeyDown(KeyCode.U) && Droped.Count > 0)
+        if (closeto == true && Input.GetKeyDown(KeyCode.U) && Droped.Count > 0 && !engineer.IsInvoking("GetMineral"))
         {
+            if(Droped[Droped.Count - 1].GetComponent<Big_mineral>().Big() == true)
+            {
+                engineer.Acquire(4);
+            }
+            else
+            {
+                engineer.Acquire(1);
+            }
             Destroy(Droped[Droped.Count - 1]);
             Droped.RemoveAt(Droped.Count - 1);
         }
@@ -44,6 +53,7 @@ public class topoftheisland : MonoBehaviour
         if (other.GetComponent<AvatarCom>().myrole() == 4 && other.GetComponent<PhotonView>().IsMine)
         {
             closeto = true;
+            engineer = other.GetComponent<Engineer>();
         }
     }
 
@@ -56,18 +66,6 @@ public class topoftheisland : MonoBehaviour
         if(other.GetComponent<AvatarCom>().myrole() == 4)
         {
             other.GetComponent<AvatarCom>().Gametext.text = "\n Press U to get large mineral.";
-        }
-        if (Input.GetKeyDown(KeyCode.U) && Droped.Count > 0)
-        {
-            if(Droped[Droped.Count - 1].GetComponent<Big_mineral>().Big() == true)
-            {
-                other.GetComponent<Engineer>().Acquire(4);
-            }
-            else
-            {
-                other.GetComponent<Engineer>().Acquire(1);
-            }
-            
         }
         
     }

@@ -42,6 +42,7 @@ public class Bullet_Transfer : MonoBehaviour
     }
     void OnTriggerExit(Collider other)
     {
+        if (other.tag != "Avatar") return;
         this.GetComponentInParent<AvatarCom>().Gametext.text = "";
         NearPlayer = false;
     }

@@ -13,7 +13,7 @@ public class spinbit : MonoBehaviour
     void Update()
     {   
         t = Time.time;
-        if(t%2==0) a = 1;
+        if((int)t%2==0) a = 1;
         else a =-1;
         switch(spinmode)
         {
