@@ -17,6 +17,7 @@ public class Network : MonoBehaviour , IOnEventCallback, IPunObservable
     // Start is called before the first frame update
     void Start()
     {   
+        PV = GetComponent<PhotonView>();
         PhotonNetwork.SendRate = 30;
         PhotonNetwork.SerializationRate = 15;
     }
@@ -25,9 +26,10 @@ public class Network : MonoBehaviour , IOnEventCallback, IPunObservable
     private Quaternion realRotation = Quaternion.identity;
 
     private Quaternion bulletorg= Quaternion.identity;
+    PhotonView PV;
     void Update()
     {   
-        if (GetComponent<PhotonView>().IsMine) return;
+        if (PV.IsMine) return;
         transform.position = realPosition;
         transform.rotation = realRotation;
         transform.GetChild(2).rotation = bulletorg;
